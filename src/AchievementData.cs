@@ -1,0 +1,8 @@
+public class AchievementData
+{
+	public string name;
+
+	public string id;
+
+	public int steps;
+}

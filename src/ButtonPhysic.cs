@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Pressure plate that opens every door of the same colour while anything overlaps it.
+/// </summary>
+public class ButtonPhysic : MonoBehaviour
+{
+    public enum DeviceColor
+    {
+        Red,
+        Green,
+        Blue
+    }
+
+    private Animator ani;
+    public DeviceColor colour;
+    private int countOfContacts;
+
+    List<GameObject> doors = new List<GameObject>();
+
+    private void Awake()
+    {
+        ani = gameObject.GetComponent<Animator>();
+
+        // Doors are gathered once in Awake, so doors spawned later are not linked.
+        for (int i = 0; i < FindObjectsOfType<DoorPhysic>().Length; i++)
+        {
+            DoorPhysic UObject = FindObjectsOfType<DoorPhysic>()[i];
+            if(UObject.colour == colour)
+            {
+                print(UObject);
+                doors.Add(UObject.gameObject);
+            }
+        }
+    }
+
+    private void OnTriggerEnter2D(Collider2D coll)
+    {
+        // Counts overlapping colliders so that several bodies can hold the plate down together.
+        countOfContacts++;
+    }
+
+    private void OnTriggerExit2D(Collider2D coll)
+    {
+        countOfContacts--;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Door state is applied every frame, which overrides any other change to the door
+        // animators.
+        if (countOfContacts > 0)
+        {
+            SetDoor(true);
+            ani.SetInteger("state", 1);
+        }
+        else
+        {
+            SetDoor(false);
+            ani.SetInteger("state", 0);
+        }
+    }
+
+    void SetDoor(bool isOpen)
+    {
+        if (!isOpen) {
+            for (int i = 0; i < doors.Count; i++)
+            {
+                doors[i].GetComponent<DoorPhysic>().SetState(0);
+            }
+        }
+        else
+        {
+            for (int i = 0; i < doors.Count; i++)
+            {
+                doors[i].GetComponent<DoorPhysic>().SetState(1);
+            }
+        }
+    }
+}

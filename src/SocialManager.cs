@@ -1,0 +1,323 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+public class SocialManager : MonoBehaviour
+{
+	public AchievementMap.AchievementEntry[] achievements;
+
+	public bool isLocal = true;
+
+	public bool isLocalised;
+
+	public bool isUseNativeBanner;
+
+	public float invokeTime = 10f;
+
+	public static SocialManager instance;
+
+	public string bestScore_ios;
+
+	public string bestScore_android;
+
+	public string bestScore_amazon;
+
+	private Dictionary<string, IAchievement> _achievementDict = new Dictionary<string, IAchievement>();
+
+	public bool verbose;
+
+	[HideInInspector]
+	public string boardID = string.Empty;
+
+	private bool _update = true;
+
+	private void Awake()
+	{
+		SocialManager.instance = this;
+		if (this.verbose)
+		{
+			UnityEngine.MonoBehaviour.print("Game has " + this.achievements.Length.ToString() + " achievements");
+		}
+	}
+
+	private void Start()
+	{
+		if (!this.isLocal)
+		{
+			if (PlayerPrefs.GetInt("GameCenter") == 1)
+			{
+				base.StartCoroutine(this.c_Authenticate(0.1f));
+			}
+		}
+		else
+		{
+			AchievementMap.AchievementEntry[] array = this.achievements;
+			for (int i = 0; i < array.Length; i++)
+			{
+				AchievementMap.AchievementEntry achievementEntry = array[i];
+				int @int = PlayerPrefs.GetInt(achievementEntry.Name);
+				if (@int >= achievementEntry.countOfSteps)
+				{
+					achievementEntry.isOpen = true;
+				}
+			}
+		}
+	}
+
+	public AchievementMap.AchievementEntry getAchievementByNumber(int i)
+	{
+		return this.achievements[i - 1];
+	}
+
+	public AchievementMap.AchievementEntry getAchievementByName(string name)
+	{
+		AchievementMap.AchievementEntry result = null;
+		for (int i = 0; i < this.achievements.Length; i++)
+		{
+			if (this.achievements[i].Name == name)
+			{
+				result = this.achievements[i];
+			}
+		}
+		return result;
+	}
+
+	private void onAchievementsLoadComplete(IAchievement[] Achievements)
+	{
+		if (this.verbose)
+		{
+			UnityEngine.MonoBehaviour.print("OnAchievementsLoadComplete");
+		}
+		if (this.verbose)
+		{
+			UnityEngine.MonoBehaviour.print("Got " + Achievements.Length.ToString() + " achievements");
+		}
+		IAchievement[] array = Achievements;
+		for (int i = 0; i < array.Length; i++)
+		{
+			IAchievement achievement = array[i];
+			this._achievementDict.Add(achievement.id, achievement);
+		}
+		for (int j = 0; j < Achievements.Length; j++)
+		{
+			AchievementMap.AchievementEntry achievementEntry = this.achievements[j];
+			if (!this._achievementDict.ContainsKey(achievementEntry.ID_android))
+			{
+				IAchievement achievement2 = Social.CreateAchievement();
+				achievement2.id = achievementEntry.ID_android;
+				this._achievementDict.Add(achievement2.id, achievement2);
+			}
+		}
+	}
+
+	private void i_Start()
+	{
+		base.StartCoroutine(this.c_Authenticate(0.1f));
+	}
+
+	public void LogIn()
+	{
+		base.StartCoroutine(this.c_Authenticate(0.1f));
+	}
+
+	public void BT_Authenticate()
+	{
+		base.StartCoroutine(this.c_Authenticate(0.1f));
+	}
+
+	private IEnumerator c_Authenticate(float time)
+	{
+		yield return new WaitForSeconds(time);
+		UnityEngine.MonoBehaviour.print("Trying to autentificate");
+		Social.localUser.Authenticate(new Action<bool>(this.onProcessAuthentication));
+		yield break;
+	}
+
+	public void Reset()
+	{
+	}
+
+	private void Update()
+	{
+		if (Social.localUser.authenticated && this._update)
+		{
+			this._update = false;
+			PlayerPrefs.SetInt("GameCenter", 1);
+			if (Application.platform == RuntimePlatform.IPhonePlayer)
+			{
+				UnityEngine.MonoBehaviour.print("Trying to load achievements");
+				Social.LoadAchievements(new Action<IAchievement[]>(this.onAchievementsLoadComplete));
+			}
+			else
+			{
+				UnityEngine.MonoBehaviour.print("Trying to load achievements");
+				Social.LoadAchievements(new Action<IAchievement[]>(this.ProcessLoadedAchievements));
+			}
+		}
+	}
+
+	private void onProcessAuthentication(bool success)
+	{
+		Debug.Log("OnProcessAuthentication: " + success);
+	}
+
+	private void ProcessLoadedAchievements(IAchievement[] achievements)
+	{
+		UnityEngine.MonoBehaviour.print("Load achievemnts after autentificate");
+		if (achievements.Length == 0)
+		{
+			Debug.Log("Error: no achievements found");
+		}
+		else
+		{
+			Debug.Log("Got " + achievements.Length + " achievements");
+			int num = 0;
+			IAchievement[] array = achievements;
+			for (int i = 0; i < array.Length; i++)
+			{
+				IAchievement achievement = array[i];
+				num++;
+				UnityEngine.MonoBehaviour.print(string.Concat(new object[]
+				{
+					num,
+					" ID: ",
+					achievement.id,
+					" Completed: ",
+					achievement.completed,
+					" Percent: ",
+					achievement.percentCompleted
+				}));
+			}
+		}
+	}
+
+	public static void BT_ShowLiderboard(string ID_board = "")
+	{
+		if (ID_board == string.Empty)
+		{
+			ID_board = SocialManager.instance.bestScore_android;
+		}
+		Social.ShowLeaderboardUI();
+	}
+
+	public static void BT_ShowAchievements()
+	{
+		if (!Social.localUser.authenticated)
+		{
+			SocialManager.instance.LogIn();
+		}
+		else
+		{
+			Social.ShowAchievementsUI();
+		}
+	}
+
+	public void onProcessAuthenticationAchievements(bool success)
+	{
+		if (this.verbose)
+		{
+			Debug.Log("onProcessAuthentication: " + success);
+		}
+		Social.ShowAchievementsUI();
+	}
+
+	public void ReportScore(long score, string ID_board = "")
+	{
+		if (ID_board == string.Empty)
+		{
+			ID_board = this.bestScore_android;
+		}
+		Social.ReportScore(score, ID_board, new Action<bool>(this.onReportProgressComplete));
+	}
+
+	public void ReportDelayedAchievement(string id)
+	{
+		base.StartCoroutine(this.c_ReportAchievemnt(id));
+	}
+
+	private IEnumerator c_ReportAchievemnt(string id)
+	{
+		yield return new WaitForSeconds(1.5f);
+		this.ReportAchievemnt(id);
+		yield break;
+	}
+
+	public void ReportAchievemnt(string name)
+	{
+		if (!this.isLocal)
+		{
+			string text = string.Empty;
+			AchievementMap.AchievementEntry[] array = this.achievements;
+			for (int i = 0; i < array.Length; i++)
+			{
+				AchievementMap.AchievementEntry achievementEntry = array[i];
+				if (achievementEntry.Name == name)
+				{
+					text = achievementEntry.ID_android;
+					break;
+				}
+			}
+			if (Social.localUser.authenticated && this.getAchievementData(text).countOfSteps == 1)
+			{
+			}
+		}
+		else
+		{
+			AchievementMap.AchievementEntry[] array2 = this.achievements;
+			for (int j = 0; j < array2.Length; j++)
+			{
+				AchievementMap.AchievementEntry achievementEntry2 = array2[j];
+				if (achievementEntry2.Name == name && !achievementEntry2.isOpen)
+				{
+					int i2 = PlayerPrefs.GetInt(name);
+					i2++;
+					PlayerPrefs.SetInt(name, i2);
+					if (i2 >= achievementEntry2.countOfSteps)
+					{
+						achievementEntry2.isOpen = true;
+						if (!this.isLocalised)
+						{
+							MenuManager.instance.awardGUI.ShowAward(LocalisationManager.GetValue("got_award"), achievementEntry2.localName, achievementEntry2.localImage);
+						}
+						else
+						{
+							MenuManager.instance.awardGUI.ShowAward(LocalisationManager.GetValue("got_award"), LocalisationManager.GetValue(achievementEntry2.localised_Name), achievementEntry2.localImage);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public AchievementMap.AchievementEntry getAchievementData(string id)
+	{
+		for (int i = 0; i < this.achievements.Length; i++)
+		{
+			AchievementMap.AchievementEntry achievementEntry = this.achievements[i];
+			if (achievementEntry.ID_android == id)
+			{
+				return achievementEntry;
+			}
+		}
+		return null;
+	}
+
+	public IAchievement getAchievement(string id)
+	{
+		return this._achievementDict[id];
+	}
+
+	private void onReportProgressComplete(bool result)
+	{
+		if (result)
+		{
+			Debug.Log("successful");
+		}
+		else
+		{
+			Debug.Log("failed");
+		}
+	}
+}

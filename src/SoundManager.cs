@@ -1,0 +1,447 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Audio;
+
+public class SoundManager : MonoBehaviour
+{
+	public enum SoundFXChannel
+	{
+		First,
+		Second,
+		Third
+	}
+
+	public static SoundManager instance = null;
+
+	public AudioClip[] sounds;
+
+	public AudioMixerGroup MusicAudioMixerGroup;
+
+	public AudioMixerGroup SoundsAudioMixerGroup;
+
+	public AudioMixerGroup SoundFX1AudioMixerGroup;
+
+	public AudioMixerGroup SoundFX2AudioMixerGroup;
+
+	public AudioMixerGroup SoundFXUIAudioMixerGroup;
+
+	public bool musicMute;
+
+	public bool sfxMute;
+
+	public bool playMusicOnStart;
+
+	public int deleayPlayMusicOnStart;
+
+	private GameObject musicClip;
+
+	private AudioSource musicAudioOut;
+
+	public string startMusic = "music";
+
+	private List<GameObject> soundClips_ch1 = new List<GameObject>();
+
+	private List<GameObject> soundClips_ch2 = new List<GameObject>();
+
+	private List<GameObject> soundClips_ch3 = new List<GameObject>();
+
+	private void Awake()
+	{
+		if (SoundManager.instance == null)
+		{
+			SoundManager.instance = this;
+			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			GameObject gameObject = new GameObject();
+			gameObject.transform.parent = base.gameObject.transform;
+			gameObject.name = "Music";
+			this.musicAudioOut = gameObject.AddComponent<AudioSource>();
+			gameObject.AddComponent<SoundCell>();
+			this.musicAudioOut.outputAudioMixerGroup = this.MusicAudioMixerGroup;
+		}
+		else if (SoundManager.instance != this)
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+	}
+
+	public void Start()
+	{
+		if (PlayerPrefs.GetInt("sfx") == 0)
+		{
+			this.UnMuteSFX();
+		}
+		else
+		{
+			this.MuteSFX();
+		}
+		if (PlayerPrefs.GetInt("music") == 0)
+		{
+			this.UnMuteMusic();
+		}
+		else
+		{
+			this.MuteMusic();
+		}
+		if (this.playMusicOnStart)
+		{
+			base.Invoke("PlayOnStart", (float)this.deleayPlayMusicOnStart);
+		}
+	}
+
+	private void PlayOnStart()
+	{
+		this.PlayMusic(this.startMusic, true);
+	}
+
+	public void MuteMusic()
+	{
+		this.musicMute = true;
+		PlayerPrefs.SetInt("music", 1);
+		AudioMixer audioMixer = this.MusicAudioMixerGroup.audioMixer;
+		audioMixer.SetFloat("VolumeMusic", -80f);
+	}
+
+	public void UnMuteMusic()
+	{
+		PlayerPrefs.SetInt("music", 0);
+		this.musicMute = false;
+		AudioMixer audioMixer = this.MusicAudioMixerGroup.audioMixer;
+		audioMixer.SetFloat("VolumeMusic", 0f);
+	}
+
+	public void MuteSFX()
+	{
+		PlayerPrefs.SetInt("sfx", 1);
+		this.sfxMute = true;
+		AudioMixer audioMixer = this.MusicAudioMixerGroup.audioMixer;
+		audioMixer.SetFloat("VolumeSFX", -80f);
+	}
+
+	public void UnMuteSFX()
+	{
+		PlayerPrefs.SetInt("sfx", 0);
+		this.sfxMute = false;
+		AudioMixer audioMixer = this.MusicAudioMixerGroup.audioMixer;
+		audioMixer.SetFloat("VolumeSFX", 0f);
+	}
+
+	public void PlayMusic(string music, bool loop = false)
+	{
+		this.musicAudioOut.Stop();
+		AudioClip clip = this.GetClip(music);
+		if (clip != null)
+		{
+			this.musicAudioOut.loop = true;
+			this.musicAudioOut.clip = clip;
+			this.musicAudioOut.Play();
+		}
+	}
+
+	public void StopMusic()
+	{
+		this.musicAudioOut.Stop();
+	}
+
+	public void PlayFX(string clip, SoundManager.SoundFXChannel channel = SoundManager.SoundFXChannel.First, bool loop = false, string ID = "sound", Vector3 position = default(Vector3), float volume = 1f)
+	{
+		AudioClip clip2 = this.GetClip(clip);
+		if (clip2 != null)
+		{
+			GameObject gameObject = new GameObject();
+			gameObject.name = "sound_" + clip;
+			gameObject.transform.position = position;
+			AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+			gameObject.AddComponent<SoundCell>();
+			gameObject.GetComponent<SoundCell>().ID = ID;
+			audioSource.loop = loop;
+			audioSource.volume = volume;
+			if (channel == SoundManager.SoundFXChannel.First)
+			{
+				this.soundClips_ch1.Add(gameObject);
+				audioSource.outputAudioMixerGroup = this.SoundFX1AudioMixerGroup;
+			}
+			else if (channel == SoundManager.SoundFXChannel.Second)
+			{
+				this.soundClips_ch2.Add(gameObject);
+				gameObject.transform.parent = base.gameObject.transform;
+				audioSource.outputAudioMixerGroup = this.SoundFX2AudioMixerGroup;
+			}
+			else if (channel == SoundManager.SoundFXChannel.Third)
+			{
+				this.soundClips_ch3.Add(gameObject);
+				audioSource.outputAudioMixerGroup = this.SoundFXUIAudioMixerGroup;
+			}
+			audioSource.clip = clip2;
+			audioSource.Play();
+		}
+	}
+
+	public void Pause(bool value)
+	{
+		if (value)
+		{
+			this.musicAudioOut.Pause();
+			using (List<GameObject>.Enumerator enumerator = this.soundClips_ch1.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					GameObject current = enumerator.Current;
+					if (current.GetComponent<AudioSource>().isPlaying)
+					{
+						current.GetComponent<SoundCell>().pause = true;
+					}
+				}
+			}
+			using (List<GameObject>.Enumerator enumerator2 = this.soundClips_ch2.GetEnumerator())
+			{
+				while (enumerator2.MoveNext())
+				{
+					GameObject current2 = enumerator2.Current;
+					if (current2.GetComponent<AudioSource>().isPlaying)
+					{
+						current2.GetComponent<SoundCell>().pause = true;
+					}
+				}
+			}
+		}
+		else
+		{
+			this.musicAudioOut.UnPause();
+			using (List<GameObject>.Enumerator enumerator3 = this.soundClips_ch1.GetEnumerator())
+			{
+				while (enumerator3.MoveNext())
+				{
+					GameObject current3 = enumerator3.Current;
+					if (current3.GetComponent<SoundCell>().pause)
+					{
+						current3.GetComponent<SoundCell>().pause = false;
+					}
+				}
+			}
+			using (List<GameObject>.Enumerator enumerator4 = this.soundClips_ch2.GetEnumerator())
+			{
+				while (enumerator4.MoveNext())
+				{
+					GameObject current4 = enumerator4.Current;
+					if (current4.GetComponent<SoundCell>().pause)
+					{
+						current4.GetComponent<SoundCell>().pause = false;
+					}
+				}
+			}
+		}
+	}
+
+	private AudioClip GetClip(string name)
+	{
+		if (this.sounds.Length != 0)
+		{
+			AudioClip[] array = this.sounds;
+			for (int i = 0; i < array.Length; i++)
+			{
+				AudioClip audioClip = array[i];
+				if (audioClip.name == name)
+				{
+					return audioClip;
+				}
+			}
+			return null;
+		}
+		return null;
+	}
+
+	public void StopFX(string ID = "")
+	{
+		using (List<GameObject>.Enumerator enumerator = this.soundClips_ch1.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				GameObject current = enumerator.Current;
+				if (current.GetComponent<SoundCell>().ID == ID)
+				{
+					current.GetComponent<AudioSource>().Stop();
+					current.GetComponent<SoundCell>().stoped = true;
+				}
+			}
+		}
+		using (List<GameObject>.Enumerator enumerator2 = this.soundClips_ch2.GetEnumerator())
+		{
+			while (enumerator2.MoveNext())
+			{
+				GameObject current2 = enumerator2.Current;
+				if (current2.GetComponent<SoundCell>().ID == ID)
+				{
+					current2.GetComponent<AudioSource>().Stop();
+					current2.GetComponent<SoundCell>().stoped = true;
+				}
+			}
+		}
+		using (List<GameObject>.Enumerator enumerator3 = this.soundClips_ch3.GetEnumerator())
+		{
+			while (enumerator3.MoveNext())
+			{
+				GameObject current3 = enumerator3.Current;
+				if (current3.GetComponent<SoundCell>().ID == ID)
+				{
+					current3.GetComponent<AudioSource>().Stop();
+					current3.GetComponent<SoundCell>().stoped = true;
+				}
+			}
+		}
+	}
+
+	public void StopAllFX()
+	{
+		using (List<GameObject>.Enumerator enumerator = this.soundClips_ch1.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				GameObject current = enumerator.Current;
+				current.GetComponent<AudioSource>().Stop();
+				current.GetComponent<SoundCell>().stoped = true;
+			}
+		}
+		using (List<GameObject>.Enumerator enumerator2 = this.soundClips_ch2.GetEnumerator())
+		{
+			while (enumerator2.MoveNext())
+			{
+				GameObject current2 = enumerator2.Current;
+				current2.GetComponent<AudioSource>().Stop();
+				current2.GetComponent<SoundCell>().stoped = true;
+			}
+		}
+		using (List<GameObject>.Enumerator enumerator3 = this.soundClips_ch3.GetEnumerator())
+		{
+			while (enumerator3.MoveNext())
+			{
+				GameObject current3 = enumerator3.Current;
+				current3.GetComponent<AudioSource>().Stop();
+				current3.GetComponent<SoundCell>().stoped = true;
+			}
+		}
+	}
+
+	private void CheckStopedSounds(List<GameObject> soundClips)
+	{
+		foreach (GameObject current in soundClips)
+		{
+			if (!current.GetComponent<SoundCell>().toRemove)
+			{
+				if (current.GetComponent<SoundCell>().pause)
+				{
+					current.GetComponent<AudioSource>().Pause();
+				}
+				else
+				{
+					current.GetComponent<AudioSource>().UnPause();
+				}
+				if (!current.GetComponent<AudioSource>().isPlaying)
+				{
+					if (!current.GetComponent<SoundCell>().pause)
+					{
+						current.GetComponent<SoundCell>().toRemove = true;
+					}
+				}
+				else if (current.GetComponent<SoundCell>().pause)
+				{
+					current.GetComponent<AudioSource>().Pause();
+				}
+				else
+				{
+					current.GetComponent<AudioSource>().UnPause();
+				}
+			}
+		}
+	}
+
+	private void SetToStopSounds(List<GameObject> soundClips)
+	{
+		foreach (GameObject current in soundClips)
+		{
+			current.GetComponent<SoundCell>().toRemove = true;
+		}
+	}
+
+	private void RemoveStopedSounds(List<GameObject> soundClips)
+	{
+		for (int i = 0; i < soundClips.Count; i++)
+		{
+			if (soundClips[i].GetComponent<SoundCell>().toRemove)
+			{
+				UnityEngine.Object.Destroy(soundClips[i]);
+				soundClips.RemoveAt(i);
+				i--;
+			}
+		}
+	}
+
+	private void Update()
+	{
+		this.CheckStopedSounds(this.soundClips_ch1);
+		this.CheckStopedSounds(this.soundClips_ch2);
+		this.CheckStopedSounds(this.soundClips_ch3);
+		this.RemoveStopedSounds(this.soundClips_ch1);
+		this.RemoveStopedSounds(this.soundClips_ch2);
+		this.RemoveStopedSounds(this.soundClips_ch3);
+	}
+
+	public void ClearSounds()
+	{
+		this.SetToStopSounds(this.soundClips_ch1);
+		this.SetToStopSounds(this.soundClips_ch2);
+		this.SetToStopSounds(this.soundClips_ch3);
+		this.RemoveStopedSounds(this.soundClips_ch1);
+		this.RemoveStopedSounds(this.soundClips_ch2);
+		this.RemoveStopedSounds(this.soundClips_ch3);
+	}
+
+	public static void Click()
+	{
+		string name = "button_" + UnityEngine.Random.Range(1, 3).ToString();
+		SoundManager.PlaySfx(name, 1f, "sound", false, 3);
+	}
+
+	public static void PlaySfx(string name, float v = 1f, string ID = "sound", bool loop = false, int channel = 1)
+	{
+		if (SoundManager.instance != null && !SoundManager.instance.sfxMute)
+		{
+			if (channel == 1)
+			{
+				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.First, loop, ID, default(Vector3), v);
+			}
+			if (channel == 2)
+			{
+				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.Second, loop, ID, default(Vector3), v);
+			}
+			if (channel == 3)
+			{
+				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.Third, loop, ID, default(Vector3), v);
+			}
+		}
+	}
+
+	public static void StopSfx(string ID = "sound")
+	{
+		if (SoundManager.instance != null)
+		{
+			SoundManager.instance.StopFX(ID);
+		}
+	}
+
+	public static void StopAllSfx()
+	{
+		if (SoundManager.instance != null)
+		{
+			SoundManager.instance.StopAllFX();
+		}
+	}
+
+	public static void PlaySfxAtPoint(string name, Vector3 position, float volume = 1f)
+	{
+		if (SoundManager.instance != null && !SoundManager.instance.sfxMute)
+		{
+			SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.First, false, "sound", position, volume);
+		}
+	}
+}
