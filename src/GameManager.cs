@@ -1,0 +1,109 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Plays levels: each level is the scene "Level_stage_level", loaded additively over the menu
+/// scene behind the shutter.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+	public static GameManager instance;
+
+	public string version;
+	public bool debugMode;
+	public int currentStage;
+	public int currentLevel;
+	public int[] starsForOpenStage;
+	public float tabletCoefCamera;
+
+	// Name of the level scene now loaded, or null when none is.
+	private string levelScene;
+
+	void Awake()
+	{
+		// Set before Progress.Init, which reads debugMode through instance.
+		instance = this;
+		Progress.Init();
+	}
+
+	/// <summary>
+	/// The scene is swapped once the shutter covers the screen; Universe.Start lifts it again.
+	/// </summary>
+	public void LoadLevel(int stage, int level)
+	{
+		currentStage = stage;
+		currentLevel = level;
+		MenuManager.instance.shutter.Show(sh_LoadLevel);
+	}
+
+	private void sh_LoadLevel()
+	{
+		GetLevelMenu(currentStage).Hide();
+		UnloadLevel();
+		levelScene = "Level_" + currentStage + "_" + currentLevel;
+		SceneManager.LoadSceneAsync(levelScene, LoadSceneMode.Additive);
+	}
+
+	private void UnloadLevel()
+	{
+		if (levelScene != null)
+		{
+			SceneManager.UnloadSceneAsync(levelScene);
+			levelScene = null;
+		}
+	}
+
+	/// <summary>
+	/// Stages 6 to 8 share level6Menu.
+	/// </summary>
+	private Menu GetLevelMenu(int stage)
+	{
+		if (stage == 1)
+		{
+			return MenuManager.instance.level1Menu;
+		}
+		else if (stage == 2)
+		{
+			return MenuManager.instance.level2Menu;
+		}
+		else if (stage == 3)
+		{
+			return MenuManager.instance.level3Menu;
+		}
+		else if (stage == 4)
+		{
+			return MenuManager.instance.level4Menu;
+		}
+		else if (stage == 5)
+		{
+			return MenuManager.instance.level5Menu;
+		}
+		else
+		{
+			return MenuManager.instance.level6Menu;
+		}
+	}
+
+	public void ads_Next()
+	{
+		LoadLevel(currentStage, currentLevel + 1);
+	}
+
+	public void ads_Restart()
+	{
+		LoadLevel(currentStage, currentLevel);
+	}
+
+	public void ads_Exit()
+	{
+		MenuManager.instance.shutter.Show(sh_ads_Exit);
+	}
+
+	private void sh_ads_Exit()
+	{
+		UnloadLevel();
+		MenuManager.instance.gameMenu.Hide();
+		MenuManager.instance.winMenu.Hide();
+		GetLevelMenu(currentStage).Show();
+	}
+}
