@@ -60,9 +60,8 @@ public class DynamicCollision : MonoBehaviour
         foreach (ContactPoint2D point in coll.contacts)
         {
             GameObject temp = Instantiate(fx);
-            // Scale on a copy of localScale does not change the transform, so the spawned effect
-            // keeps its prefab size.
-            temp.transform.localScale.Scale(new Vector3(scale - b, scale - b, 0));
+            // The spawned effect's size is its prefab size times scale - b on x and y.
+            temp.transform.localScale = Vector3.Scale(temp.transform.localScale, new Vector3(scale - b, scale - b, 0));
             temp.transform.position = point.point;
             b -= 0.1f;
             Animator ani = temp.GetComponent<Animator>();

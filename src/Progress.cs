@@ -125,7 +125,7 @@ public class Progress
                 PlayerPrefs.SetInt("stage_" + stage + "_star3Level" + i, (int)(0));
 
                 PlayerPrefs.SetInt("stage_" + stage + "_bestScoreLevel" + i, (int)(0));
-                PlayerPrefs.SetInt("stage_" + stage + "_collectedCoinsLevel" + i, (int)(0));
+                PlayerPrefs.SetInt("stage_" + stage + "_coinsLevel" + i, (int)(0));
             }
         }
     }
@@ -141,7 +141,7 @@ public class Progress
             PlayerPrefs.SetInt("stage_" + stage + "_star3Level" + i, (int)(0));
 
             PlayerPrefs.SetInt("stage_" + stage + "_bestScoreLevel" + i, (int)(0));
-            PlayerPrefs.SetInt("stage_" + stage + "_collectedCoinsLevel" + i, (int)(0));
+            PlayerPrefs.SetInt("stage_" + stage + "_coinsLevel" + i, (int)(0));
         }
     }
 
@@ -287,7 +287,7 @@ public class Progress
     /// Writes the open flag for the next level; stars only change from not earned to earned, and
     /// score and coins only go up.
     /// </summary>
-    public static void SaveLevel(int stage, int level, bool open, List<int> stars, int bestScore, int coins)
+    public static void SaveLevel(int stage, int level, bool open, List<int> stars, int bestScore = 0, int coins = 0)
     {
         int isOpen = open ? 1 : 0;
         PlayerPrefs.SetInt("stage_" + stage + "_openLevel" + (level + 1), isOpen);
@@ -313,8 +313,7 @@ public class Progress
             PlayerPrefs.SetInt("stage_" + stage + "_bestScoreLevel" + level, bestScore);
         }
 
-        // Coins are stored under coinsLevel, which LoadLevel "coins" reads; init and reset write
-        // collectedCoinsLevel.
+        // Coins are stored under coinsLevel, which LoadLevel "coins" reads and init and reset clear.
         if (PlayerPrefs.GetInt("stage_" + stage + "_coinsLevel" + level) < coins)
         {
             PlayerPrefs.SetInt("stage_" + stage + "_coinsLevel" + level, coins);

@@ -261,6 +261,7 @@ public class SocialManager : MonoBehaviour
 			}
 			if (Social.localUser.authenticated && this.getAchievementData(text).countOfSteps == 1)
 			{
+				Social.ReportProgress(text, 100.0, new Action<bool>(this.onReportProgressComplete));
 			}
 		}
 		else
