@@ -133,9 +133,14 @@ public static class Scenes
         return c;
     }
 
-    static TimerElementMap.TimerElementEntry[] SpikeTimers()
+    /// <summary>Spikes that switch on and off every 2 s.</summary>
+    static void Spikes(string name, float x, float y)
     {
-        return new[]
+        GameObject go = Make(name, x: x, y: y, tag: "spyke");
+        Collider<BoxCollider2D>(go);
+        Spike spike = go.Add<Spike>();
+        spike.ani = go.Add<Animator>();
+        spike.timers = new[]
         {
             new TimerElementMap.TimerElementEntry { timerType = TimerElementMap.TimerElementEntry.Type.On, time = 2 },
             new TimerElementMap.TimerElementEntry { timerType = TimerElementMap.TimerElementEntry.Type.Off, time = 2 }
@@ -504,11 +509,7 @@ public static class Scenes
         Collider<BoxCollider2D>(jumper);
         jumper.Add<Jumper>();
 
-        GameObject spike = Make("Spike", x: 5, y: -4, tag: "spyke");
-        Collider<BoxCollider2D>(spike);
-        Spike s = spike.Add<Spike>();
-        s.ani = spike.Add<Animator>();
-        s.timers = SpikeTimers();
+        Spikes("Spike", 5, -4);
 
         GameObject door = Make("ElectricityDoor", x: -5, y: -4, tag: "electricity");
         Collider<BoxCollider2D>(door);
@@ -593,11 +594,7 @@ public static class Scenes
 
         Collider<BoxCollider2D>(Make("Floor", y: -4));
 
-        GameObject spikes = Make("Spikes", x: -3, y: -4, tag: "spyke");
-        Collider<BoxCollider2D>(spikes);
-        Spike s = spikes.Add<Spike>();
-        s.ani = spikes.Add<Animator>();
-        s.timers = SpikeTimers();
+        Spikes("Spikes", -3, -4);
 
         GameObject electric = Make("ElectricPiece", x: -5, y: 0, tag: "electricity");
         electric.Add<Animator>();

@@ -36,82 +36,66 @@ namespace Heyzap
         }
     }
 
+    /// <summary>One kind of ad: ready once fetched; showing it calls the listener with each state in turn.</summary>
+    class AdUnit
+    {
+        readonly string kind;
+        readonly string shown;
+        readonly string[] states;
+        public Action<string, string> listener;
+        public bool fetched;
+
+        public AdUnit(string kind, string shown, params string[] states)
+        {
+            this.kind = kind;
+            this.shown = shown;
+            this.states = states;
+        }
+
+        public void Fetch()
+        {
+            fetched = true;
+            Console.WriteLine("[heyzap] " + kind + " fetched");
+        }
+
+        /// <summary>Without a fetched ad, nothing happens.</summary>
+        public void Show()
+        {
+            if (!fetched)
+            {
+                Console.WriteLine("[heyzap] " + kind + " show: none fetched");
+                return;
+            }
+            fetched = false;
+            Console.WriteLine("[heyzap] " + shown);
+            foreach (string state in states)
+                listener?.Invoke(state, "default");
+        }
+    }
+
     public static class HZInterstitialAd
     {
         public delegate void AdDisplayListener(string state, string tag);
 
-        static AdDisplayListener listener;
-        static bool fetched;
+        static readonly AdUnit ad = new AdUnit("interstitial", "interstitial shown", "show", "hide");
 
-        public static void Fetch()
-        {
-            fetched = true;
-            Console.WriteLine("[heyzap] interstitial fetched");
-        }
-
-        public static bool IsAvailable()
-        {
-            return fetched;
-        }
-
-        public static void SetDisplayListener(AdDisplayListener displayListener)
-        {
-            listener = displayListener;
-        }
-
-        /// <summary>Shows the fetched ad: the listener gets "show" then "hide". Without one, nothing happens.</summary>
-        public static void Show()
-        {
-            if (!fetched)
-            {
-                Console.WriteLine("[heyzap] interstitial show: none fetched");
-                return;
-            }
-            fetched = false;
-            Console.WriteLine("[heyzap] interstitial shown");
-            listener?.Invoke("show", "default");
-            listener?.Invoke("hide", "default");
-        }
+        public static void Fetch() { ad.Fetch(); }
+        public static bool IsAvailable() { return ad.fetched; }
+        public static void SetDisplayListener(AdDisplayListener listener) { ad.listener = (state, tag) => listener(state, tag); }
+        public static void Show() { ad.Show(); }
     }
 
     public static class HZIncentivizedAd
     {
         public delegate void AdDisplayListener(string state, string tag);
 
-        static AdDisplayListener listener;
-        static bool fetched;
+        static readonly AdUnit ad = new AdUnit("rewarded video", "rewarded video shown and watched to the end",
+            "show", "incentivized_result_complete", "hide");
 
-        public static void Fetch()
-        {
-            fetched = true;
-            Console.WriteLine("[heyzap] rewarded video fetched");
-        }
-
-        public static bool IsAvailable()
-        {
-            return fetched;
-        }
-
-        public static void SetDisplayListener(AdDisplayListener displayListener)
-        {
-            listener = displayListener;
-        }
-
-        /// <summary>Plays the fetched video to the end: "show", "incentivized_result_complete", "hide".
-        /// Without one, nothing happens.</summary>
-        public static void Show()
-        {
-            if (!fetched)
-            {
-                Console.WriteLine("[heyzap] rewarded video show: none fetched");
-                return;
-            }
-            fetched = false;
-            Console.WriteLine("[heyzap] rewarded video shown and watched to the end");
-            listener?.Invoke("show", "default");
-            listener?.Invoke("incentivized_result_complete", "default");
-            listener?.Invoke("hide", "default");
-        }
+        public static void Fetch() { ad.Fetch(); }
+        public static bool IsAvailable() { return ad.fetched; }
+        public static void SetDisplayListener(AdDisplayListener listener) { ad.listener = (state, tag) => listener(state, tag); }
+        public static void Show() { ad.Show(); }
     }
 
     public class HZBannerShowOptions
