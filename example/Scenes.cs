@@ -112,10 +112,10 @@ public static class Scenes
         return menu;
     }
 
-    static UnityEvent Event(UnityAction call = null)
+    static UnityEvent Event(params UnityAction[] calls)
     {
         UnityEvent e = new UnityEvent();
-        if (call != null) e.AddListener(call);
+        foreach (UnityAction call in calls) e.AddListener(call);
         return e;
     }
 
@@ -301,7 +301,9 @@ public static class Scenes
             StageButton button = go.Add<StageButton>();
             button.locker = Make("Stage" + i + "_Locker", go);
             button.cat = Make("Stage" + i + "_Cat", go);
-            button.buttonShop = Make("Stage" + i + "_Shop", go, active: i > 1);
+            int stage = i;
+            button.buttonShop = Button(go, "Stage" + i + "_Shop", () => button.BT_Shop(stage));
+            button.buttonShop.SetActive(i > 1);
             button.countOfStars = Text(go, "Stage" + i + "_Stars");
             button.swipeMenu = swipe;
         }
@@ -318,6 +320,7 @@ public static class Scenes
 
         // In-level overlay: coffee slot, countdown, pause and skip buttons.
         GameMenu gameMenu = Menu<GameMenu>(canvas, "GameMenu");
+        gameMenu.gameObject.Add<CanvasGroup>();
         gameMenu.item = Make("CoffeeSlot", gameMenu.gameObject);
         gameMenu.item.Add<Animator>();
         gameMenu.timer = Make("TimerPanel", gameMenu.gameObject);
@@ -370,12 +373,12 @@ public static class Scenes
         award.nameText = Text(award.panel, "AwardName");
         award.image = Make("AwardImage", award.panel).Add<Image>();
 
-        // Ads: rewarded gifts and the actions after an interstitial.
+        // Ads: rewarded gifts, each followed by fetching the next video, and the actions after an interstitial.
         AdsManager ads = Make("AdsManager").Add<AdsManager>();
         ads.rewardedItem = new[]
         {
-            new AdsGiftMap.AdsGiftEntry { Name = "star", giftEvent = Event(winMenu.GetOneMoreStar), badGiftEvent = Event() },
-            new AdsGiftMap.AdsGiftEntry { Name = "skip", giftEvent = Event(game.ads_Next), badGiftEvent = Event() }
+            new AdsGiftMap.AdsGiftEntry { Name = "star", giftEvent = Event(winMenu.GetOneMoreStar, ads.CacheRewarded), badGiftEvent = Event(ads.CacheRewarded) },
+            new AdsGiftMap.AdsGiftEntry { Name = "skip", giftEvent = Event(game.ads_Next, ads.CacheRewarded), badGiftEvent = Event(ads.CacheRewarded) }
         };
         ads.next = Event(game.ads_Next);
         ads.restart = Event(game.ads_Restart);
