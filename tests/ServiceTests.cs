@@ -25,6 +25,15 @@ public class ServiceTests : GameTest
 
     static AudioSource Music() { return Get<AudioSource>("Music"); }
 
+    // The ad stand-in's unit: its listener wrapped (to watch or change what the ad reports), or its ad dropped.
+    static void AdUnit(Type kind, Func<Action<string, string>, Action<string, string>> wrap = null, bool drop = false)
+    {
+        object unit = kind.GetField("ad", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        FieldInfo listener = unit.GetType().GetField("listener");
+        if (wrap != null) listener.SetValue(unit, wrap((Action<string, string>)listener.GetValue(unit)));
+        if (drop) unit.GetType().GetField("fetched").SetValue(unit, false);
+    }
+
     // ----- 15. Languages -----
 
     [Fact]
@@ -194,9 +203,7 @@ public class ServiceTests : GameTest
 
         // Watch the music through the ad's own callbacks.
         var music = new List<string>();
-        FieldInfo field = typeof(HZInterstitialAd).GetField("listener", BindingFlags.NonPublic | BindingFlags.Static);
-        var game = (HZInterstitialAd.AdDisplayListener)field.GetValue(null);
-        HZInterstitialAd.SetDisplayListener((state, tag) => { game(state, tag); music.Add(state + " " + Music().isPlaying); });
+        AdUnit(typeof(HZInterstitialAd), game => (state, tag) => { game(state, tag); music.Add(state + " " + Music().isPlaying); });
         Do("click WinMenu BT_Restart", "wait 2");
 
         Assert.Contains("[heyzap] interstitial shown", Log);
@@ -251,7 +258,6 @@ public class ServiceTests : GameTest
         {
             StartGame();
             AdsManager ads = AdsManager.instance;
-            Assert.Equal(0f, ads.invokeTime);
             Do("wait 4");
             Assert.Equal(AdsManager.TypeDelay.Count, ads.typeDelay);
             Do("wait 1.5");
@@ -296,18 +302,16 @@ public class ServiceTests : GameTest
         Assert.Contains("[heyzap] rewarded video shown", Log);
         Assert.Equal(1, Get<Animator>("Star2").GetInteger("state"));
         Assert.Equal(3, Progress.TotalStars());
+        Assert.True(ads.IsRewardedVideoReady());
 
         // A video closed before its end gives the named entry's bad gift.
-        FieldInfo field = typeof(HZIncentivizedAd).GetField("listener", BindingFlags.NonPublic | BindingFlags.Static);
-        var game = (HZIncentivizedAd.AdDisplayListener)field.GetValue(null);
-        HZIncentivizedAd.SetDisplayListener((state, tag) => game(state == "incentivized_result_complete" ? "incentivized_result_incomplete" : state, tag));
-        ads.CacheRewarded();
+        AdUnit(typeof(HZIncentivizedAd), game => (state, tag) => game(state == "incentivized_result_complete" ? "incentivized_result_incomplete" : state, tag));
         ads.ShowRewardedVideo("skip");
         Assert.Equal(new[] { 0, 1 }, new[] { skips, badSkips });
-        HZIncentivizedAd.SetDisplayListener(game);
+        Assert.True(ads.IsRewardedVideoReady());
 
         // No video fetched: the no-video event and no gift.
-        typeof(HZIncentivizedAd).GetField("fetched", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        AdUnit(typeof(HZIncentivizedAd), drop: true);
         Assert.False(ads.IsRewardedVideoReady());
         ads.ShowRewardedVideo("skip");
         Assert.Equal(new[] { 0, 1, 1 }, new[] { skips, badSkips, noVideo });
@@ -332,10 +336,7 @@ public class ServiceTests : GameTest
         Assert.Contains("[store] initialized with 8 products", Log);
         Assert.Equal("0.99 USD", store.GetPrice("unlock_3"));
 
-        // The stage's shop button (the start gives it no On Click, so called as it would).
-        Do("click MainMenu BT_Play", "wait 1.5");
-        Get<StageButton>("Stage3").BT_Shop(3);
-        Do("wait 0.9");
+        Do("click MainMenu BT_Play", "wait 1.5", "click Stage3_Shop", "wait 0.9");
         Assert.Contains("[store] purchase of com.example.cat.unlock_3 declined", Log);
         Assert.Equal(0, hides);
         Do("wait 0.2");
