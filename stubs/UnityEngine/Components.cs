@@ -17,7 +17,7 @@ namespace UnityEngine
         public int cullingMask = 1;
         public float orthographicSize = 5f;
 
-        public override string ToString() { return "camera size " + orthographicSize.ToString("F2") + ", clear " + clearFlags; }
+        public override string ToString() { return "camera size " + orthographicSize.ToString("F2", CultureInfo.InvariantCulture) + ", clear " + clearFlags; }
     }
 
     /// <summary>Body state only: forces change the velocity as for a unit mass over one fixed step.</summary>
@@ -130,7 +130,7 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
 
-        public override string ToString() { return "sprite " + (sprite == null ? "none" : sprite.name) + ", alpha " + color.a.ToString("F2"); }
+        public override string ToString() { return "sprite " + (sprite == null ? "none" : sprite.name) + ", alpha " + color.a.ToString("F2", CultureInfo.InvariantCulture); }
     }
 
     public class TextMesh : Component
@@ -144,7 +144,7 @@ namespace UnityEngine
     {
         public float alpha = 1f;
 
-        public override string ToString() { return "alpha " + alpha.ToString("F2"); }
+        public override string ToString() { return "alpha " + alpha.ToString("F2", CultureInfo.InvariantCulture); }
     }
 
     public class ParticleSystem : Component
@@ -162,7 +162,7 @@ namespace UnityEngine
             time = restart ? t : time + t;
         }
 
-        public override string ToString() { return "particles " + (isPlaying ? "playing" : "stopped") + " at " + time.ToString("F2") + " s"; }
+        public override string ToString() { return "particles " + (isPlaying ? "playing" : "stopped") + " at " + time.ToString("F2", CultureInfo.InvariantCulture) + " s"; }
     }
 
     public class AudioClip : Object

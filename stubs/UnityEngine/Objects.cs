@@ -2,6 +2,7 @@
 // physics solver; components hold their state, and UnityEngine.Engine runs the frames and messages.
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -184,7 +185,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return "position " + position + ", scale " + localScale + ", angle " + eulerAngles.z.ToString("F0");
+            return "position " + position + ", scale " + localScale + ", angle " + eulerAngles.z.ToString("F0", CultureInfo.InvariantCulture);
         }
     }
 
