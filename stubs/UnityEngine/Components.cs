@@ -64,16 +64,14 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collision2D(Collider2D collider, Collider2D otherCollider, Vector2 point)
+        public Collision2D(Collider2D collider, Vector2 point)
         {
             this.collider = collider;
-            this.otherCollider = otherCollider;
             contacts = new[] { new ContactPoint2D { point = point } };
         }
 
         /// <summary>The other object's collider.</summary>
         public Collider2D collider { get; private set; }
-        public Collider2D otherCollider { get; private set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public ContactPoint2D[] contacts { get; private set; }
     }
@@ -115,7 +113,6 @@ namespace UnityEngine
 
     public class Font : Object
     {
-        public Font() { }
         public Font(string name) { this.name = name; }
     }
 
@@ -152,7 +149,6 @@ namespace UnityEngine
         public bool isPlaying = true;
         public float time;
 
-        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Clear() { time = 0; }
 

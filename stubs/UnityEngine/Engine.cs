@@ -260,7 +260,7 @@ namespace UnityEngine
         static Collision2D Contact(GameObject self, GameObject other)
         {
             Vector2 point = (self.transform.position + other.transform.position) * 0.5f;
-            return new Collision2D(other.GetComponent<Collider2D>(), self.GetComponent<Collider2D>(), point);
+            return new Collision2D(other.GetComponent<Collider2D>(), point);
         }
 
         static void Touch(GameObject a, GameObject b, bool touching)
@@ -340,7 +340,7 @@ namespace UnityEngine
 
         internal static void StopCoroutines(MonoBehaviour owner, string methodName)
         {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == owner && (methodName == null || c.methodName == methodName)))
+            foreach (Coroutine c in coroutines.Where(c => c.owner == owner && c.methodName == methodName))
                 c.done = true;
         }
 

@@ -98,7 +98,6 @@ namespace UnityEngine.Audio
             return true;
         }
 
-        public bool GetFloat(string name, out float value) { return values.TryGetValue(name, out value); }
     }
 
     public class AudioMixerGroup : Object
