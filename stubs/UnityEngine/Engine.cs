@@ -241,17 +241,25 @@ namespace UnityEngine
             return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        /// <summary>The message on each script of the object; false when none of them has it.</summary>
+        internal static bool Message(GameObject go, string name, params object[] args)
+        {
+            bool found = false;
+            foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToList())
+                found |= Call(m, name, args);
+            return found;
+        }
+
         static void Broadcast(GameObject go, string name, params object[] args)
         {
-            if (!go.activeInHierarchy) return;
-            foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToList()) Call(m, name, args);
+            if (go.activeInHierarchy) Message(go, name, args);
         }
 
         /// <summary>A UI button or an animation event: that method on each script of the object.</summary>
         public static void Send(GameObject go, string method, object arg = null)
         {
             if (!go.activeInHierarchy) Debug.LogWarning(go.name + " is not active");
-            else if (!go.components.OfType<MonoBehaviour>().ToList().Select(m => Call(m, method, arg == null ? new object[0] : new[] { arg })).ToList().Contains(true))
+            else if (!Message(go, method, arg == null ? new object[0] : new[] { arg }))
                 Debug.LogWarning(go.name + " has no method " + method);
         }
 

@@ -118,8 +118,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null)
         {
-            foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToList())
-                Engine.Call(script, methodName, value == null ? new object[0] : new[] { value });
+            Engine.Message(this, methodName, value == null ? new object[0] : new[] { value });
         }
     }
 
