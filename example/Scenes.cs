@@ -133,6 +133,21 @@ public static class Scenes
         return c;
     }
 
+    /// <summary>A solid piece: a body of that type and a collider of type T.</summary>
+    static GameObject Piece<T>(string name, float x, float y, RigidbodyType2D type = RigidbodyType2D.Dynamic, string tag = null) where T : Collider2D
+    {
+        GameObject go = Make(name, x: x, y: y, tag: tag);
+        Body(go, type);
+        Collider<T>(go);
+        return go;
+    }
+
+    /// <summary>An electric ball that sticks where it hits the character.</summary>
+    static void ElectricBall(float x, float y)
+    {
+        Piece<CircleCollider2D>("ElectricityBall", x, y, tag: "electricity").Add<ElectricityBall>();
+    }
+
     /// <summary>Spikes that switch on and off every 2 s.</summary>
     static void Spikes(string name, float x, float y)
     {
@@ -441,10 +456,8 @@ public static class Scenes
         intro.method = "CanTap";
         intro.time = 1f;
 
-        GameObject food = Make("Food", y: 3, tag: "food");
+        GameObject food = Piece<CircleCollider2D>("Food", 0, 3, tag: "food");
         food.Add<Animator>();
-        Body(food);
-        Collider<CircleCollider2D>(food);
         Food f = food.Add<Food>();
         food.Add<JumperChecker>();
         food.Add<PusherChecker>();
@@ -474,42 +487,29 @@ public static class Scenes
         Collider<BoxCollider2D>(Make("RightTrigger", x: 3, y: -2, tag: "rightTrigger"), trigger: true);
 
         // Tappable pieces.
-        GameObject ice = Make("Ice", y: 1);
-        Body(ice, RigidbodyType2D.Static);
-        Collider<BoxCollider2D>(ice);
+        GameObject ice = Piece<BoxCollider2D>("Ice", 0, 1, RigidbodyType2D.Static);
         ice.Add<Ice>().burst_fx = Prefab("IceBurst");
 
-        GameObject sand = Make("Sand", x: -2, y: 1);
-        Body(sand, RigidbodyType2D.Static);
-        Collider<BoxCollider2D>(sand);
+        GameObject sand = Piece<BoxCollider2D>("Sand", -2, 1, RigidbodyType2D.Static);
         sand.Add<Sand>().burst_fx = Prefab("SandBurst");
 
-        GameObject wood = Make("Wood", x: 2, y: -1);
-        Body(wood);
-        Collider<BoxCollider2D>(wood);
+        GameObject wood = Piece<BoxCollider2D>("Wood", 2, -1);
         wood.Add<Wood>();
 
-        GameObject elevator = Make("Elevator", x: -2, y: -1);
-        Body(elevator, RigidbodyType2D.Kinematic);
-        Collider<BoxCollider2D>(elevator);
+        GameObject elevator = Piece<BoxCollider2D>("Elevator", -2, -1, RigidbodyType2D.Kinematic);
         elevator.Add<Elevator>().ani = elevator.Add<Animator>();
 
-        GameObject fan = Make("Fan", x: -4, y: 0);
-        Body(fan, RigidbodyType2D.Static);
-        Collider<BoxCollider2D>(fan);
+        GameObject fan = Piece<BoxCollider2D>("Fan", -4, 0, RigidbodyType2D.Static);
         fan.Add<Fan>().ani = fan.Add<Animator>();
 
-        GameObject pusher = Make("Pusher", x: 4, y: 0);
+        // Pusher and jumper face up (rotation 0).
+        GameObject pusher = Piece<BoxCollider2D>("Pusher", 4, 0, RigidbodyType2D.Kinematic);
         pusher.Add<Animator>();
-        Body(pusher, RigidbodyType2D.Kinematic).rotation = 0;
-        Collider<BoxCollider2D>(pusher);
         pusher.Add<Pusher>();
 
         // Mechanisms.
-        GameObject jumper = Make("Jumper", x: 0, y: -1, tag: "jumper");
+        GameObject jumper = Piece<BoxCollider2D>("Jumper", 0, -1, RigidbodyType2D.Static, "jumper");
         jumper.Add<Animator>();
-        Body(jumper, RigidbodyType2D.Static).rotation = 0;
-        Collider<BoxCollider2D>(jumper);
         jumper.Add<Jumper>();
 
         Spikes("Spike", 5, -4);
@@ -521,14 +521,9 @@ public static class Scenes
         d.isEnabled = true;
         d.timers = DoorTimers();
 
-        GameObject ball = Make("ElectricityBall", x: -5, y: 2, tag: "electricity");
-        Body(ball);
-        Collider<CircleCollider2D>(ball);
-        ball.Add<ElectricityBall>();
+        ElectricBall(-5, 2);
 
-        GameObject platform = Make("Platform", x: -1, y: -2);
-        Body(platform, RigidbodyType2D.Kinematic);
-        Collider<BoxCollider2D>(platform);
+        GameObject platform = Piece<BoxCollider2D>("Platform", -1, -2, RigidbodyType2D.Kinematic);
         MoveObjectByPoints move = platform.Add<MoveObjectByPoints>();
         move.points = new List<GameObject> { Make("PlatformPoint1", x: 1, y: -2), Make("PlatformPoint2", x: 1, y: 0) };
         move.speed = 2;
@@ -544,10 +539,7 @@ public static class Scenes
         Collider<BoxCollider2D>(redButton, trigger: true);
         redButton.Add<ButtonPhysic>().colour = ButtonPhysic.DeviceColor.Red;
 
-        GameObject stone = Make("stone", x: 1, y: 2);
-        Body(stone);
-        Collider<CircleCollider2D>(stone);
-        stone.Add<DynamicCollision>().fx = Prefab("StoneDust");
+        Piece<CircleCollider2D>("stone", 1, 2).Add<DynamicCollision>().fx = Prefab("StoneDust");
 
         // Tutorial: sprites that fade after the first tap, a hint and a hand.
         Tutorial tutorial = Make("Tutorial").Add<Tutorial>();
@@ -577,10 +569,8 @@ public static class Scenes
         LevelCamera("AlarmyCamera");
         Sound();
 
-        GameObject alarmy = Make("Alarmy", y: 3, tag: "alarmy");
-        Body(alarmy);
+        GameObject alarmy = Piece<CircleCollider2D>("Alarmy", 0, 3, tag: "alarmy");
         alarmy.Add<Animator>();
-        Collider<CircleCollider2D>(alarmy);
         Alarmy a = alarmy.Add<Alarmy>();
         a.FX = Make("AlarmyPop", alarmy, active: false);
         AlarmyPop pop = a.FX.Add<AlarmyPop>();
@@ -603,10 +593,7 @@ public static class Scenes
         electric.Add<Animator>();
         Collider<BoxCollider2D>(electric);
 
-        GameObject ball = Make("ElectricityBall", x: 0, y: 0, tag: "electricity");
-        Body(ball);
-        Collider<CircleCollider2D>(ball);
-        ball.Add<ElectricityBall>();
+        ElectricBall(0, 0);
     }
 }
 
