@@ -212,6 +212,8 @@ public static class Scenes
 
     static void BuildPreloader()
     {
+        // The sound manager reads the saved mutes here, before the menu's sound button shows them.
+        Sound();
         Make("PreloaderCamera").Add<Camera>();
         Make("PreloaderLogo").Add<SpriteRenderer>().sprite = new Sprite { name = "logo" };
         GameObject go = Make("Preloader");
@@ -284,6 +286,9 @@ public static class Scenes
         shutter.bg = Make("ShutterBg", shutterObject).Add<Image>();
         shutter.logo = Text(shutterObject, "ShutterLogo").gameObject;
         shutter.textField = Text(shutterObject, "ShutterText").gameObject;
+
+        // Half shutter: covers the menus while a purchase is asked or an ad plays.
+        GameObject halfShutter = Make("HalfShutter", canvas, active: false);
 
         // Main menu: play, language, sound, links, version.
         MainMenu mainMenu = Menu<MainMenu>(canvas, "MainMenu", active: true);
@@ -378,7 +383,8 @@ public static class Scenes
         DebugMenu debugMenu = Menu<DebugMenu>(canvas, "DebugMenu");
         debugMenu.fps = Text(debugMenu.gameObject, "FPS", "60 fps").gameObject;
         debugMenu.fps.SetActive(false);
-        Button(main, "DebugButton", debugMenu.Show);
+        // Offered only in a debug build: open-all opens the paid stages.
+        Button(main, "DebugButton", debugMenu.Show).SetActive(game.debugMode);
         Button(debugMenu.gameObject, "DebugCloseButton", debugMenu.Hide);
 
         // Award popup: the object stays active, its panel shows and hides.
@@ -399,8 +405,8 @@ public static class Scenes
         ads.restart = Event(game.ads_Restart);
         ads.exit = Event(game.ads_Exit);
         ads.noVideoAds = Event();
-        ads.showHalfShutter = Event();
-        ads.hideHalfShutter = Event();
+        ads.showHalfShutter = Event(() => halfShutter.SetActive(true));
+        ads.hideHalfShutter = Event(() => halfShutter.SetActive(false));
 
         // Store: no ads, and the stages 2 to 8 for sale.
         StoreManager store = Make("StoreManager").Add<StoreManager>();
@@ -414,8 +420,8 @@ public static class Scenes
             purchases.Add(new StoreMap.StoreEntry { name = "unlock_" + i, id = "com.example.cat.unlock_" + i, type = ProductType.NonConsumable, price = 0.99f, purchaseEvent = Event(() => Progress.SetTale(stage)) });
         }
         store.purchases = purchases.ToArray();
-        store.showHalfShutter = Event();
-        store.hideHalfShutter = Event();
+        store.showHalfShutter = Event(() => halfShutter.SetActive(true));
+        store.hideHalfShutter = Event(() => halfShutter.SetActive(false));
 
         MenuManager manager = Make("MenuManager").Add<MenuManager>();
         manager.shutter = shutter;

@@ -84,9 +84,19 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// After a stage's last level (30, as Progress counts them) Next returns to the level menu.
+	/// </summary>
 	public void ads_Next()
 	{
-		LoadLevel(currentStage, currentLevel + 1);
+		if (currentLevel == 30)
+		{
+			ads_Exit();
+		}
+		else
+		{
+			LoadLevel(currentStage, currentLevel + 1);
+		}
 	}
 
 	public void ads_Restart()

@@ -12,6 +12,7 @@ public class LevelMenu : Menu
 		base.Show();
 		// Lifts the shutter that covered the menu switch, 0.2 s later in real time.
 		MenuManager.instance.shutter.Hide(0.2f);
+		Background.Set(stage - 1);
 	}
 
 	public void BT_Level(int level)

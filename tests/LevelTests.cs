@@ -344,9 +344,14 @@ public class LevelTests : GameTest
         StartGame();
         Assert.EndsWith("Ver. 1.0", Get<Text>("VersionText").text);
         Assert.True(Obj("Background1").activeSelf);
-        Background.Set(3);
-        Assert.True(Obj("Background4").activeSelf);
+        // A stage's level menu shows its background; the stage menu the first.
+        Progress.SetTale(3);
+        Do("click MainMenu BT_Play", "wait 1.5", "click Stage3 BT_Stage", "wait 1.5");
+        Assert.True(Obj("Background3").activeSelf);
         Assert.False(Obj("Background1").activeSelf);
+        Do("click Level3Menu BT_Back", "wait 1.5");
+        Assert.True(Obj("Background1").activeSelf);
+        Assert.False(Obj("Background3").activeSelf);
 
         GameManager.instance.LoadLevel(3, 2);
         Do("wait 2");

@@ -154,6 +154,15 @@ public class MenuTests : GameTest
         Assert.True(Active("Level1Menu"));
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("[heyzap] interstitial shown", Log);
+
+        // After a stage's last level, Next returns to the level menu.
+        Progress.SaveLevel(1, 29, true, Stars(1, 1, 1));
+        Do("click Level1Menu BT_Level 30", "wait 2", "enter Food Cat", "click Cat Win", "wait 1", "click WinMenu BT_NextLevel", "wait 3");
+        Assert.True(Active("Level1Menu"));
+        Assert.False(Active("WinMenu"));
+        Assert.False(Active("GameMenu"));
+        Assert.False(Active("Shutter"));
+        Assert.DoesNotContain("couldn't be loaded", Log);
         Assert.DoesNotContain("exception", Log);
     }
 
@@ -264,8 +273,14 @@ public class MenuTests : GameTest
     [Fact]
     public void DebugMenuRunsItsTools()
     {
+        // The release scene offers no debug menu: open-all would open the paid stages.
         StartGame();
-        Do("click DebugButton");
+        Do("click DebugButton", "click DebugMenu BT_OpenLevels");
+        Assert.False(Active("DebugButton"));
+        Assert.False(Active("DebugMenu"));
+        Assert.False(Progress.GetTale(2));
+
+        Get<DebugMenu>("DebugMenu").Show();
         Assert.True(Active("DebugMenu"));
         Do("click DebugMenu BT_Ads");
         Assert.Contains("[heyzap] mediation test suite", Log);

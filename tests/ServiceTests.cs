@@ -168,10 +168,19 @@ public class ServiceTests : GameTest
     [Fact]
     public void SoundButtonCyclesMusicOffEffectsOffAllOn()
     {
+        // Saved mutes show on the button at launch.
+        PlayerPrefs.SetInt("music", 1);
+        PlayerPrefs.SetInt("sfx", 1);
         StartGame();
         string[] icons = { "SoundIconMusic", "SoundIconSound", "SoundIconMute" };
         Func<string> shown = () => string.Join(",", icons.Where(i => Obj(i).activeSelf));
+        Assert.Equal("SoundIconMute", shown());
+
+        Do("click SoundButton BT_Click");
+        Assert.False(SoundManager.instance.musicMute);
+        Assert.False(SoundManager.instance.sfxMute);
         Assert.Equal("SoundIconMusic", shown());
+        Assert.Equal(0, PlayerPrefs.GetInt("music") + PlayerPrefs.GetInt("sfx"));
 
         Do("click SoundButton BT_Click");
         Assert.True(SoundManager.instance.musicMute);
@@ -181,12 +190,6 @@ public class ServiceTests : GameTest
         Do("click SoundButton BT_Click");
         Assert.True(SoundManager.instance.sfxMute);
         Assert.Equal("SoundIconMute", shown());
-
-        Do("click SoundButton BT_Click");
-        Assert.False(SoundManager.instance.musicMute);
-        Assert.False(SoundManager.instance.sfxMute);
-        Assert.Equal("SoundIconMusic", shown());
-        Assert.Equal(0, PlayerPrefs.GetInt("music") + PlayerPrefs.GetInt("sfx"));
     }
 
     // ----- 17. Ads -----
@@ -203,11 +206,12 @@ public class ServiceTests : GameTest
 
         // Watch the music through the ad's own callbacks.
         var music = new List<string>();
-        AdUnit(typeof(HZInterstitialAd), game => (state, tag) => { game(state, tag); music.Add(state + " " + Music().isPlaying); });
+        AdUnit(typeof(HZInterstitialAd), game => (state, tag) => { game(state, tag); music.Add(state + " " + Music().isPlaying + " " + Obj("HalfShutter").activeSelf); });
         Do("click WinMenu BT_Restart", "wait 2");
 
         Assert.Contains("[heyzap] interstitial shown", Log);
-        Assert.Equal(new[] { "show False", "hide True" }, music);
+        // The half shutter covers the menus while the ad plays.
+        Assert.Equal(new[] { "show False True", "hide True False" }, music);
         Assert.Contains("[heyzap] banner shown at bottom", Log);
         Assert.Equal(5, ads.adsCount);
         Assert.False(Obj("WinMenu").activeSelf);
@@ -339,8 +343,10 @@ public class ServiceTests : GameTest
         Do("click MainMenu BT_Play", "wait 1.5", "click Stage3_Shop", "wait 0.9");
         Assert.Contains("[store] purchase of com.example.cat.unlock_3 declined", Log);
         Assert.Equal(0, hides);
+        Assert.True(Obj("HalfShutter").activeSelf);
         Do("wait 0.2");
         Assert.Equal(1, hides);
+        Assert.False(Obj("HalfShutter").activeSelf);
         Assert.False(Progress.GetTale(3));
         Assert.True(Obj("Stage3_Locker").activeSelf);
 
