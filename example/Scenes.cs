@@ -328,9 +328,9 @@ public static class Scenes
             button.swipeMenu = swipe;
         }
 
-        // Level menus: stages 6 to 8 share the sixth.
-        LevelMenu[] levelMenus = new LevelMenu[6];
-        for (int i = 1; i <= 6; i++)
+        // Level menus, one a stage.
+        LevelMenu[] levelMenus = new LevelMenu[Stages];
+        for (int i = 1; i <= Stages; i++)
         {
             LevelMenu menu = levelMenus[i - 1] = Menu<LevelMenu>(canvas, "Level" + i + "Menu");
             menu.stage = i;
@@ -433,6 +433,8 @@ public static class Scenes
         manager.level4Menu = levelMenus[3];
         manager.level5Menu = levelMenus[4];
         manager.level6Menu = levelMenus[5];
+        manager.level7Menu = levelMenus[6];
+        manager.level8Menu = levelMenus[7];
         manager.gameMenu = gameMenu;
         manager.pauseMenu = pauseMenu;
         manager.winMenu = winMenu;

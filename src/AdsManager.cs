@@ -193,6 +193,7 @@ public class AdsManager : MonoBehaviour
 
 				if(useBanners == true)
 					HideBanner();
+				DoNext();
 			}
 
 			if (adState.Equals ("show")) 
@@ -356,7 +357,7 @@ public class AdsManager : MonoBehaviour
 			}
 
 			isShowedAds = true;
-			// The after-ad action waits for the "hide" callback rather than running here.
+			// The after-ad action waits for the "hide" or "didFailToShow" callback rather than running here.
 			HZInterstitialAd.Show ();
 		} 
 		else 

@@ -229,6 +229,14 @@ public class Alarmy : MonoBehaviour
         }
     }
 
+    private void OnTriggerExit2D(Collider2D coll)
+    {
+        if (coll.tag == "monster")
+        {
+            monsterCollided--;
+        }
+    }
+
     public void LetsPlay()
     {
         Universe.instance.canTap = true;

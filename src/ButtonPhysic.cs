@@ -49,14 +49,14 @@ public class ButtonPhysic : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Door state is applied every frame, which overrides any other change to the door
-        // animators.
+        // While pressed, the doors are opened every frame; they are closed once, when the plate is
+        // released, so an idle plate of the same colour leaves them alone.
         if (countOfContacts > 0)
         {
             SetDoor(true);
             ani.SetInteger("state", 1);
         }
-        else
+        else if (ani.GetInteger("state") == 1)
         {
             SetDoor(false);
             ani.SetInteger("state", 0);

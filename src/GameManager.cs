@@ -53,9 +53,6 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Stages 6 to 8 share level6Menu.
-	/// </summary>
 	private Menu GetLevelMenu(int stage)
 	{
 		if (stage == 1)
@@ -78,9 +75,17 @@ public class GameManager : MonoBehaviour
 		{
 			return MenuManager.instance.level5Menu;
 		}
-		else
+		else if (stage == 6)
 		{
 			return MenuManager.instance.level6Menu;
+		}
+		else if (stage == 7)
+		{
+			return MenuManager.instance.level7Menu;
+		}
+		else
+		{
+			return MenuManager.instance.level8Menu;
 		}
 	}
 

@@ -77,8 +77,7 @@ public class LinksManager : MonoBehaviour
 	public static void MoreGames()
 	{
 
-			// The Android store URL is opened on every platform.
-			Application.OpenURL(instance.android_urlMoreGames);
+			Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? instance.iOS_urlMoreGames : instance.android_urlMoreGames);
 
 
 		if (instance.onMoreGamesEvent != null)
@@ -96,8 +95,8 @@ public class LinksManager : MonoBehaviour
 	public static void RateIt()
 	{
 	
-			// Opens the Android store page for idGame_android.
-			Application.OpenURL("market://details?id=" + instance.idGame_android);
+			// Opens the store page for idGame_iOS or idGame_android.
+			Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? "itms-apps://itunes.apple.com/app/id" + instance.idGame_iOS : "market://details?id=" + instance.idGame_android);
 
 
 	}

@@ -162,8 +162,7 @@ public class LocalisationManager : MonoBehaviour
 		PlayerPrefs.SetString("lang", curLang.ToString());
 	}
 	/// <summary>
-	/// Cycles EN, DE, ES, FR, RU, IT, PT, ZH_CN, JA, KO and back to EN. From VI or TR the language
-	/// does not change.
+	/// Cycles EN, DE, ES, FR, RU, IT, PT, ZH_CN, JA, KO and back to EN. From VI or TR it goes to EN.
 	/// </summary>
 	public static void NextLangugage()
 	{
@@ -203,7 +202,7 @@ public class LocalisationManager : MonoBehaviour
 		{
 			SetLanguage ("KO");
 		}
-		else if (curLang.ToString () == "KO")
+		else
 		{
 			SetLanguage ("EN");
 		}
@@ -247,7 +246,7 @@ public class LocalisationManager : MonoBehaviour
 		{
 			SetLanguage ("DE");
 		}
-		else if (curLang.ToString () == "DE")
+		else
 		{
 			SetLanguage ("EN");
 		}

@@ -17,6 +17,8 @@ public class MenuManager : MonoBehaviour
 	public Menu level4Menu;
 	public Menu level5Menu;
 	public Menu level6Menu;
+	public Menu level7Menu;
+	public Menu level8Menu;
 	public Menu gameMenu;
 	public Menu pauseMenu;
 	public Menu winMenu;

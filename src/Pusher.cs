@@ -56,10 +56,10 @@ public class Pusher : Mechanism
 
     private void DoPush()
     {
-        if (currentObject != null)
+        if (currentObject != null && currentObject.GetComponent<PusherChecker>() != null)
         {
-            // The target must carry a PusherChecker; it is cleared after use, so one tap pushes at
-            // most once.
+            // Only a target with a PusherChecker is pushed; it is cleared after use, so one tap
+            // pushes at most once.
             currentObject.GetComponent<PusherChecker>().DoPush(gameObject);
             currentObject = null;
             iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.ImpactMedium);

@@ -100,7 +100,7 @@ public class SocialManager : MonoBehaviour
 			IAchievement achievement = array[i];
 			this._achievementDict.Add(achievement.id, achievement);
 		}
-		for (int j = 0; j < Achievements.Length; j++)
+		for (int j = 0; j < this.achievements.Length; j++)
 		{
 			AchievementMap.AchievementEntry achievementEntry = this.achievements[j];
 			if (!this._achievementDict.ContainsKey(achievementEntry.ID_android))

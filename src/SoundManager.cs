@@ -132,7 +132,7 @@ public class SoundManager : MonoBehaviour
 		AudioClip clip = this.GetClip(music);
 		if (clip != null)
 		{
-			this.musicAudioOut.loop = true;
+			this.musicAudioOut.loop = loop;
 			this.musicAudioOut.clip = clip;
 			this.musicAudioOut.Play();
 		}
@@ -156,6 +156,7 @@ public class SoundManager : MonoBehaviour
 			gameObject.GetComponent<SoundCell>().ID = ID;
 			audioSource.loop = loop;
 			audioSource.volume = volume;
+			gameObject.transform.parent = base.gameObject.transform;
 			if (channel == SoundManager.SoundFXChannel.First)
 			{
 				this.soundClips_ch1.Add(gameObject);
@@ -164,7 +165,6 @@ public class SoundManager : MonoBehaviour
 			else if (channel == SoundManager.SoundFXChannel.Second)
 			{
 				this.soundClips_ch2.Add(gameObject);
-				gameObject.transform.parent = base.gameObject.transform;
 				audioSource.outputAudioMixerGroup = this.SoundFX2AudioMixerGroup;
 			}
 			else if (channel == SoundManager.SoundFXChannel.Third)

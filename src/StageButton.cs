@@ -110,12 +110,12 @@ public class StageButton : MonoBehaviour
         }
         if (numberOfStage == 7)
         {
-            MenuManager.instance.level6Menu.Show();
+            MenuManager.instance.level7Menu.Show();
             SoundManager.instance.PlayMusic("musicJapan", true);
         }
         if (numberOfStage == 8)
         {
-            MenuManager.instance.level6Menu.Show();
+            MenuManager.instance.level8Menu.Show();
             SoundManager.instance.PlayMusic("musicJapan", true);
         }
         MenuManager.instance.stageMenu.Hide();

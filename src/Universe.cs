@@ -128,8 +128,8 @@ public class Universe : MonoBehaviour
 
             string levelName = "Level_" + GameManager.instance.currentStage + "_" + GameManager.instance.currentLevel;
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            // Reports the star count of stage 1 only, whatever stage is played.
-            parameters.Add("stars", Progress.TotalStars(1));
+            // Reports the star count of the stage played.
+            parameters.Add("stars", Progress.TotalStars(GameManager.instance.currentStage));
             AnalyticsManager.Send(levelName, parameters);
         }
 

@@ -44,7 +44,7 @@ public abstract class GameTest : IDisposable
     protected static void PlayLevel(int stage, int level)
     {
         Do("click MainMenu BT_Play", "wait 1.5", "click Stage" + stage + " BT_Stage", "wait 1.5",
-            "click Level" + Math.Min(stage, 6) + "Menu BT_Level " + level, "wait 2");
+            "click Level" + stage + "Menu BT_Level " + level, "wait 2");
     }
 
     public void Dispose() { Console.SetOut(console); }

@@ -163,6 +163,9 @@ public class LevelTests : GameTest
         food.velocity = Vector2.zero;
         Do("tap Pusher");
         Assert.Equal(Vector2.zero, food.velocity);
+        // A body that cannot be pushed stays put.
+        Do("hit stone Pusher", "tap Pusher");
+        Assert.DoesNotContain("exception", Log);
 
         // The plate holds its doors open while anything at all presses it.
         Do("enter Food RedButton", "enter stone RedButton", "wait 0.05");
@@ -285,6 +288,10 @@ public class LevelTests : GameTest
         Assert.False(Universe.instance.isWin);
         Do("click Monster Win");
         Assert.True(Universe.instance.isWin);
+
+        // Passing through the monster's reach before landing is no win.
+        Do("load Alarmy", "enter Alarmy Monster", "leave Alarmy Monster", "hit Alarmy Floor", "wait 0.1");
+        Assert.NotEqual(3, State("Alarmy"));
 
         Do("load Alarmy");
         GameObject alarmy = Obj("Alarmy");

@@ -90,6 +90,16 @@ public class MenuTests : GameTest
         Assert.True(Active("Level3Menu"));
         Assert.False(Active("StageMenu"));
         Assert.Contains("[sound] play musicEgypet", Log);
+
+        // Each stage has its own level menu.
+        Progress.SetTale(7);
+        Do("click Level3Menu BT_Back", "wait 1.5", "click Stage7 BT_Stage", "wait 1.5");
+        Assert.True(Active("Level7Menu"));
+        Assert.False(Active("Level6Menu"));
+        Do("click Level7Menu BT_Level 1", "wait 2", "enter Food Cat", "click Cat Win", "wait 1", "click WinMenu BT_Menu", "wait 1.5");
+        Assert.Contains("Scene Level_7_1 loaded", Log);
+        Assert.True(Active("Level7Menu"));
+        Assert.False(Active("Level6Menu"));
     }
 
     // ----- 4. Level select -----

@@ -78,7 +78,8 @@ public class ServiceTests : GameTest
         }
         Assert.Equal("DE ES FR RU IT PT ZH_CN JA KO EN KO JA ZH_CN PT IT RU FR ES DE EN", string.Join(" ", seen));
 
-        // Vietnamese and Turkish are detected from the system but cannot be chosen or restored.
+        // Vietnamese and Turkish are detected from the system but cannot be chosen or restored;
+        // next or previous leaves them for English.
         foreach (string ln in new[] { "VI", "TR", "xx" })
         {
             LocalisationManager.SetLanguage(ln);
@@ -91,7 +92,10 @@ public class ServiceTests : GameTest
         StartGame();
         Assert.Equal(LocalisationManager.Language.VI, LocalisationManager.CurLang);
         LocalisationManager.NextLangugage();
-        Assert.Equal(LocalisationManager.Language.VI, LocalisationManager.CurLang);
+        Assert.Equal(LocalisationManager.Language.EN, LocalisationManager.CurLang);
+        LocalisationManager.CurLang = LocalisationManager.Language.TR;
+        LocalisationManager.PrevLangugage();
+        Assert.Equal(LocalisationManager.Language.EN, LocalisationManager.CurLang);
         Engine.Reset();
         PlayerPrefs.SetString("lang", "VI");
         StartGame();
@@ -136,6 +140,13 @@ public class ServiceTests : GameTest
         sound.ClearSounds();
         Do("wait 0.1");
         Assert.Null(Obj("sound_spike_on"));
+
+        // Effects still playing outlive a scene change with the manager.
+        sound.PlayFX("fan_on", SoundManager.SoundFXChannel.First, true);
+        SoundManager.Click();
+        Do("load Alarmy", "wait 0.1");
+        Assert.DoesNotContain("exception", Log);
+        Assert.NotNull(Obj("sound_fan_on"));
 
         // A sound player as a scene would hold it: on start, by name, one of three at random.
         GameObject player = new GameObject("Clock");
@@ -217,6 +228,14 @@ public class ServiceTests : GameTest
         Assert.False(Obj("WinMenu").activeSelf);
         Assert.True(Obj("GameMenu").activeSelf);
         Assert.Equal(2, Count(Log, "Scene Level_1_1 loaded"));
+
+        // An ad that fails to show still runs the action.
+        AdUnit(typeof(HZInterstitialAd), game => (state, tag) => { if (state == "hide") game("didFailToShow", tag); });
+        ads.adsCount = 0;
+        ads.ShowInterstitial("restart");
+        Do("wait 2");
+        Assert.Equal(3, Count(Log, "Scene Level_1_1 loaded"));
+        Assert.False(Obj("HalfShutter").activeSelf);
 
         ads.ShowTestAds();
         Assert.Contains("[heyzap] mediation test suite", Log);

@@ -99,7 +99,12 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+        /// <summary>As in the engine, a destroyed object refuses it.</summary>
+        public T GetComponent<T>()
+        {
+            if (destroyed) throw new InvalidOperationException("The object " + name + " has been destroyed but is still accessed");
+            return components.OfType<T>().FirstOrDefault();
+        }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         /// <summary>This object's component, else the first in its active children, depth first.</summary>
