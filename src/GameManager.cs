@@ -55,38 +55,10 @@ public class GameManager : MonoBehaviour
 
 	private Menu GetLevelMenu(int stage)
 	{
-		if (stage == 1)
-		{
-			return MenuManager.instance.level1Menu;
-		}
-		else if (stage == 2)
-		{
-			return MenuManager.instance.level2Menu;
-		}
-		else if (stage == 3)
-		{
-			return MenuManager.instance.level3Menu;
-		}
-		else if (stage == 4)
-		{
-			return MenuManager.instance.level4Menu;
-		}
-		else if (stage == 5)
-		{
-			return MenuManager.instance.level5Menu;
-		}
-		else if (stage == 6)
-		{
-			return MenuManager.instance.level6Menu;
-		}
-		else if (stage == 7)
-		{
-			return MenuManager.instance.level7Menu;
-		}
-		else
-		{
-			return MenuManager.instance.level8Menu;
-		}
+		MenuManager menus = MenuManager.instance;
+		Menu[] levelMenus = { menus.level1Menu, menus.level2Menu, menus.level3Menu, menus.level4Menu,
+			menus.level5Menu, menus.level6Menu, menus.level7Menu, menus.level8Menu };
+		return levelMenus[stage - 1];
 	}
 
 	/// <summary>
