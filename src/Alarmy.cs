@@ -137,12 +137,11 @@ public class Alarmy : MonoBehaviour
     private Vector3 DoFX(Collision2D coll)
     {
         Vector3 currRot = Vector3.zero;
-        float b = transform.position.x;
         if (coll.contacts.Length > 0)
         {
             ContactPoint2D point = coll.contacts[0];
-            float temp = point.point.x - b;
-            if (temp < -0.1f)
+            float offsetX = point.point.x - transform.position.x;
+            if (offsetX < -0.1f)
             {
                 if (point.point.y - gameObject.transform.position.y < -0.2f)
                 {
@@ -158,7 +157,7 @@ public class Alarmy : MonoBehaviour
                 }
 
             }
-            else if (temp > 0.1f)
+            else if (offsetX > 0.1f)
             {
                 if (point.point.y - gameObject.transform.position.y < -0.2f)
                 {

@@ -154,7 +154,7 @@ public class Progress
 
         for (int i = 1; i <= 4; i++)
         {
-            lv.SetValue(GetTale(i), i - 1);
+            lv[i - 1] = GetTale(i);
         }
 
         // The ads value also outlives the reset.
@@ -166,7 +166,7 @@ public class Progress
 
         for (int i = 1; i <= 4; i++)
         {
-            if ((bool)lv.GetValue(i - 1))
+            if (lv[i - 1])
             {
                 SetTale(i);
             }

@@ -53,10 +53,8 @@ public class SocialManager : MonoBehaviour
 		}
 		else
 		{
-			AchievementMap.AchievementEntry[] array = this.achievements;
-			for (int i = 0; i < array.Length; i++)
+			foreach (AchievementMap.AchievementEntry achievementEntry in this.achievements)
 			{
-				AchievementMap.AchievementEntry achievementEntry = array[i];
 				int @int = PlayerPrefs.GetInt(achievementEntry.Name);
 				if (@int >= achievementEntry.countOfSteps)
 				{
@@ -94,15 +92,12 @@ public class SocialManager : MonoBehaviour
 		{
 			UnityEngine.MonoBehaviour.print("Got " + Achievements.Length.ToString() + " achievements");
 		}
-		IAchievement[] array = Achievements;
-		for (int i = 0; i < array.Length; i++)
+		foreach (IAchievement achievement in Achievements)
 		{
-			IAchievement achievement = array[i];
 			this._achievementDict.Add(achievement.id, achievement);
 		}
-		for (int j = 0; j < this.achievements.Length; j++)
+		foreach (AchievementMap.AchievementEntry achievementEntry in this.achievements)
 		{
-			AchievementMap.AchievementEntry achievementEntry = this.achievements[j];
 			if (!this._achievementDict.ContainsKey(achievementEntry.ID_android))
 			{
 				IAchievement achievement2 = Social.CreateAchievement();
@@ -174,10 +169,8 @@ public class SocialManager : MonoBehaviour
 		{
 			Debug.Log("Got " + achievements.Length + " achievements");
 			int num = 0;
-			IAchievement[] array = achievements;
-			for (int i = 0; i < array.Length; i++)
+			foreach (IAchievement achievement in achievements)
 			{
-				IAchievement achievement = array[i];
 				num++;
 				UnityEngine.MonoBehaviour.print(string.Concat(new object[]
 				{
@@ -249,10 +242,8 @@ public class SocialManager : MonoBehaviour
 		if (!this.isLocal)
 		{
 			string text = string.Empty;
-			AchievementMap.AchievementEntry[] array = this.achievements;
-			for (int i = 0; i < array.Length; i++)
+			foreach (AchievementMap.AchievementEntry achievementEntry in this.achievements)
 			{
-				AchievementMap.AchievementEntry achievementEntry = array[i];
 				if (achievementEntry.Name == name)
 				{
 					text = achievementEntry.ID_android;
@@ -266,25 +257,23 @@ public class SocialManager : MonoBehaviour
 		}
 		else
 		{
-			AchievementMap.AchievementEntry[] array2 = this.achievements;
-			for (int j = 0; j < array2.Length; j++)
+			foreach (AchievementMap.AchievementEntry achievementEntry in this.achievements)
 			{
-				AchievementMap.AchievementEntry achievementEntry2 = array2[j];
-				if (achievementEntry2.Name == name && !achievementEntry2.isOpen)
+				if (achievementEntry.Name == name && !achievementEntry.isOpen)
 				{
 					int i2 = PlayerPrefs.GetInt(name);
 					i2++;
 					PlayerPrefs.SetInt(name, i2);
-					if (i2 >= achievementEntry2.countOfSteps)
+					if (i2 >= achievementEntry.countOfSteps)
 					{
-						achievementEntry2.isOpen = true;
+						achievementEntry.isOpen = true;
 						if (!this.isLocalised)
 						{
-							MenuManager.instance.awardGUI.ShowAward(LocalisationManager.GetValue("got_award"), achievementEntry2.localName, achievementEntry2.localImage);
+							MenuManager.instance.awardGUI.ShowAward(LocalisationManager.GetValue("got_award"), achievementEntry.localName, achievementEntry.localImage);
 						}
 						else
 						{
-							MenuManager.instance.awardGUI.ShowAward(LocalisationManager.GetValue("got_award"), LocalisationManager.GetValue(achievementEntry2.localised_Name), achievementEntry2.localImage);
+							MenuManager.instance.awardGUI.ShowAward(LocalisationManager.GetValue("got_award"), LocalisationManager.GetValue(achievementEntry.localised_Name), achievementEntry.localImage);
 						}
 					}
 				}

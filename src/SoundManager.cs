@@ -98,32 +98,28 @@ public class SoundManager : MonoBehaviour
 	{
 		this.musicMute = true;
 		PlayerPrefs.SetInt("music", 1);
-		AudioMixer audioMixer = this.MusicAudioMixerGroup.audioMixer;
-		audioMixer.SetFloat("VolumeMusic", -80f);
+		this.MusicAudioMixerGroup.audioMixer.SetFloat("VolumeMusic", -80f);
 	}
 
 	public void UnMuteMusic()
 	{
 		PlayerPrefs.SetInt("music", 0);
 		this.musicMute = false;
-		AudioMixer audioMixer = this.MusicAudioMixerGroup.audioMixer;
-		audioMixer.SetFloat("VolumeMusic", 0f);
+		this.MusicAudioMixerGroup.audioMixer.SetFloat("VolumeMusic", 0f);
 	}
 
 	public void MuteSFX()
 	{
 		PlayerPrefs.SetInt("sfx", 1);
 		this.sfxMute = true;
-		AudioMixer audioMixer = this.MusicAudioMixerGroup.audioMixer;
-		audioMixer.SetFloat("VolumeSFX", -80f);
+		this.MusicAudioMixerGroup.audioMixer.SetFloat("VolumeSFX", -80f);
 	}
 
 	public void UnMuteSFX()
 	{
 		PlayerPrefs.SetInt("sfx", 0);
 		this.sfxMute = false;
-		AudioMixer audioMixer = this.MusicAudioMixerGroup.audioMixer;
-		audioMixer.SetFloat("VolumeSFX", 0f);
+		this.MusicAudioMixerGroup.audioMixer.SetFloat("VolumeSFX", 0f);
 	}
 
 	public void PlayMusic(string music, bool loop = false)
@@ -182,52 +178,36 @@ public class SoundManager : MonoBehaviour
 		if (value)
 		{
 			this.musicAudioOut.Pause();
-			using (List<GameObject>.Enumerator enumerator = this.soundClips_ch1.GetEnumerator())
+			foreach (GameObject current in this.soundClips_ch1)
 			{
-				while (enumerator.MoveNext())
+				if (current.GetComponent<AudioSource>().isPlaying)
 				{
-					GameObject current = enumerator.Current;
-					if (current.GetComponent<AudioSource>().isPlaying)
-					{
-						current.GetComponent<SoundCell>().pause = true;
-					}
+					current.GetComponent<SoundCell>().pause = true;
 				}
 			}
-			using (List<GameObject>.Enumerator enumerator2 = this.soundClips_ch2.GetEnumerator())
+			foreach (GameObject current in this.soundClips_ch2)
 			{
-				while (enumerator2.MoveNext())
+				if (current.GetComponent<AudioSource>().isPlaying)
 				{
-					GameObject current2 = enumerator2.Current;
-					if (current2.GetComponent<AudioSource>().isPlaying)
-					{
-						current2.GetComponent<SoundCell>().pause = true;
-					}
+					current.GetComponent<SoundCell>().pause = true;
 				}
 			}
 		}
 		else
 		{
 			this.musicAudioOut.UnPause();
-			using (List<GameObject>.Enumerator enumerator3 = this.soundClips_ch1.GetEnumerator())
+			foreach (GameObject current in this.soundClips_ch1)
 			{
-				while (enumerator3.MoveNext())
+				if (current.GetComponent<SoundCell>().pause)
 				{
-					GameObject current3 = enumerator3.Current;
-					if (current3.GetComponent<SoundCell>().pause)
-					{
-						current3.GetComponent<SoundCell>().pause = false;
-					}
+					current.GetComponent<SoundCell>().pause = false;
 				}
 			}
-			using (List<GameObject>.Enumerator enumerator4 = this.soundClips_ch2.GetEnumerator())
+			foreach (GameObject current in this.soundClips_ch2)
 			{
-				while (enumerator4.MoveNext())
+				if (current.GetComponent<SoundCell>().pause)
 				{
-					GameObject current4 = enumerator4.Current;
-					if (current4.GetComponent<SoundCell>().pause)
-					{
-						current4.GetComponent<SoundCell>().pause = false;
-					}
+					current.GetComponent<SoundCell>().pause = false;
 				}
 			}
 		}
@@ -237,10 +217,8 @@ public class SoundManager : MonoBehaviour
 	{
 		if (this.sounds.Length != 0)
 		{
-			AudioClip[] array = this.sounds;
-			for (int i = 0; i < array.Length; i++)
+			foreach (AudioClip audioClip in this.sounds)
 			{
-				AudioClip audioClip = array[i];
 				if (audioClip.name == name)
 				{
 					return audioClip;
@@ -253,72 +231,48 @@ public class SoundManager : MonoBehaviour
 
 	public void StopFX(string ID = "")
 	{
-		using (List<GameObject>.Enumerator enumerator = this.soundClips_ch1.GetEnumerator())
+		foreach (GameObject current in this.soundClips_ch1)
 		{
-			while (enumerator.MoveNext())
+			if (current.GetComponent<SoundCell>().ID == ID)
 			{
-				GameObject current = enumerator.Current;
-				if (current.GetComponent<SoundCell>().ID == ID)
-				{
-					current.GetComponent<AudioSource>().Stop();
-					current.GetComponent<SoundCell>().stoped = true;
-				}
+				current.GetComponent<AudioSource>().Stop();
+				current.GetComponent<SoundCell>().stoped = true;
 			}
 		}
-		using (List<GameObject>.Enumerator enumerator2 = this.soundClips_ch2.GetEnumerator())
+		foreach (GameObject current in this.soundClips_ch2)
 		{
-			while (enumerator2.MoveNext())
+			if (current.GetComponent<SoundCell>().ID == ID)
 			{
-				GameObject current2 = enumerator2.Current;
-				if (current2.GetComponent<SoundCell>().ID == ID)
-				{
-					current2.GetComponent<AudioSource>().Stop();
-					current2.GetComponent<SoundCell>().stoped = true;
-				}
+				current.GetComponent<AudioSource>().Stop();
+				current.GetComponent<SoundCell>().stoped = true;
 			}
 		}
-		using (List<GameObject>.Enumerator enumerator3 = this.soundClips_ch3.GetEnumerator())
+		foreach (GameObject current in this.soundClips_ch3)
 		{
-			while (enumerator3.MoveNext())
+			if (current.GetComponent<SoundCell>().ID == ID)
 			{
-				GameObject current3 = enumerator3.Current;
-				if (current3.GetComponent<SoundCell>().ID == ID)
-				{
-					current3.GetComponent<AudioSource>().Stop();
-					current3.GetComponent<SoundCell>().stoped = true;
-				}
+				current.GetComponent<AudioSource>().Stop();
+				current.GetComponent<SoundCell>().stoped = true;
 			}
 		}
 	}
 
 	public void StopAllFX()
 	{
-		using (List<GameObject>.Enumerator enumerator = this.soundClips_ch1.GetEnumerator())
+		foreach (GameObject current in this.soundClips_ch1)
 		{
-			while (enumerator.MoveNext())
-			{
-				GameObject current = enumerator.Current;
-				current.GetComponent<AudioSource>().Stop();
-				current.GetComponent<SoundCell>().stoped = true;
-			}
+			current.GetComponent<AudioSource>().Stop();
+			current.GetComponent<SoundCell>().stoped = true;
 		}
-		using (List<GameObject>.Enumerator enumerator2 = this.soundClips_ch2.GetEnumerator())
+		foreach (GameObject current in this.soundClips_ch2)
 		{
-			while (enumerator2.MoveNext())
-			{
-				GameObject current2 = enumerator2.Current;
-				current2.GetComponent<AudioSource>().Stop();
-				current2.GetComponent<SoundCell>().stoped = true;
-			}
+			current.GetComponent<AudioSource>().Stop();
+			current.GetComponent<SoundCell>().stoped = true;
 		}
-		using (List<GameObject>.Enumerator enumerator3 = this.soundClips_ch3.GetEnumerator())
+		foreach (GameObject current in this.soundClips_ch3)
 		{
-			while (enumerator3.MoveNext())
-			{
-				GameObject current3 = enumerator3.Current;
-				current3.GetComponent<AudioSource>().Stop();
-				current3.GetComponent<SoundCell>().stoped = true;
-			}
+			current.GetComponent<AudioSource>().Stop();
+			current.GetComponent<SoundCell>().stoped = true;
 		}
 	}
 

@@ -16,17 +16,16 @@ public class StageButton : MonoBehaviour
     {
         // The stage number is built from every digit in the object's name, joined in order:
         // "Stage12" gives 12. A name with no digits makes int.Parse throw.
-        string str = string.Empty;
-        char ch;
+        string digits = string.Empty;
 
         foreach (var c in gameObject.name)
         {
-            if (int.TryParse((ch = c).ToString(), out numberOfStage))
+            if (int.TryParse(c.ToString(), out numberOfStage))
             {
-                str += ch.ToString();
+                digits += c.ToString();
             }
         }
-        numberOfStage = int.Parse(str);
+        numberOfStage = int.Parse(digits);
 
         selfButton = gameObject.GetComponent<Button>();
     }

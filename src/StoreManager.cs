@@ -59,13 +59,9 @@ public class StoreManager : MonoBehaviour, IStoreListener
 
 	public string GetPrice(string name)
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
 		string productId = string.Empty;
-		StoreMap.StoreEntry[] array2 = this.purchases;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (StoreMap.StoreEntry storeEntry in this.purchases)
 		{
-			StoreMap.StoreEntry storeEntry = array2[i];
 			if (storeEntry.name == name)
 			{
 				productId = storeEntry.id;
@@ -73,18 +69,14 @@ public class StoreManager : MonoBehaviour, IStoreListener
 			}
 		}
 		Product product = StoreManager.m_StoreController.products.WithID(productId);
-		text = product.metadata.localizedPriceString;
-		text2 = product.metadata.isoCurrencyCode;
-		return text;
+		return product.metadata.localizedPriceString;
 	}
 
 	public void Buy(string name)
 	{
 		string productId = string.Empty;
-		StoreMap.StoreEntry[] array2 = this.purchases;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (StoreMap.StoreEntry storeEntry in this.purchases)
 		{
-			StoreMap.StoreEntry storeEntry = array2[i];
 			if (storeEntry.name == name)
 			{
 				productId = storeEntry.id;

@@ -55,7 +55,6 @@ namespace UnityEngine.Purchasing
     public class ProductMetadata
     {
         public string localizedPriceString { get; internal set; }
-        public string isoCurrencyCode { get; internal set; }
     }
 
     public class Product
@@ -136,7 +135,7 @@ namespace UnityEngine.Purchasing
                 products.all.Add(new Product
                 {
                     definition = new ProductDefinition { id = id, storeSpecificId = id },
-                    metadata = new ProductMetadata { localizedPriceString = "0.99 USD", isoCurrencyCode = "USD" },
+                    metadata = new ProductMetadata { localizedPriceString = "0.99 USD" },
                     availableToPurchase = true
                 });
             }
