@@ -157,7 +157,7 @@ public class AdsManager : MonoBehaviour
 
 		// Only Delay mode arms the timer here. Until ResetTimer runs, startTime stays at
 		// DateTime.MinValue, so the first Delay check shows an ad at once.
-		if((int)typeDelay == 0) {ResetTimer();}
+		if(typeDelay == TypeDelay.Delay) {ResetTimer();}
 	}
 
 

@@ -26,8 +26,8 @@ public class Alarmy : MonoBehaviour
 
     private void Awake()
     {
-        rb = gameObject.GetComponent<Rigidbody2D>(); ;
-        ani = gameObject.GetComponent<Animator>(); ;
+        rb = gameObject.GetComponent<Rigidbody2D>();
+        ani = gameObject.GetComponent<Animator>();
     }
 
     // Update is called once per frame

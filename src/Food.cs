@@ -80,8 +80,8 @@ public class Food : MonoBehaviour
             foodWorld_1.SetActive(true);
         }
 
-        cat = FindObjectOfType<Cat>(); ;
-        ani = gameObject.GetComponent<Animator>(); ;
+        cat = FindObjectOfType<Cat>();
+        ani = gameObject.GetComponent<Animator>();
         rb = gameObject.GetComponent<Rigidbody2D>();
     }
 

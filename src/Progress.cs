@@ -115,17 +115,17 @@ public class Progress
             for (int i = 1; i <= 30; i++)
             {
                 if(i == 1)
-                    PlayerPrefs.SetInt("stage_" + stage + "_openLevel" + i, (int)(1));
+                    PlayerPrefs.SetInt("stage_" + stage + "_openLevel" + i, 1);
 
                 else
-                    PlayerPrefs.SetInt("stage_" + stage + "_openLevel" + i, (int)(0));
+                    PlayerPrefs.SetInt("stage_" + stage + "_openLevel" + i, 0);
 
-                PlayerPrefs.SetInt("stage_" + stage + "_star1Level" + i, (int)(0));
-                PlayerPrefs.SetInt("stage_" + stage + "_star2Level" + i, (int)(0));
-                PlayerPrefs.SetInt("stage_" + stage + "_star3Level" + i, (int)(0));
+                PlayerPrefs.SetInt("stage_" + stage + "_star1Level" + i, 0);
+                PlayerPrefs.SetInt("stage_" + stage + "_star2Level" + i, 0);
+                PlayerPrefs.SetInt("stage_" + stage + "_star3Level" + i, 0);
 
-                PlayerPrefs.SetInt("stage_" + stage + "_bestScoreLevel" + i, (int)(0));
-                PlayerPrefs.SetInt("stage_" + stage + "_coinsLevel" + i, (int)(0));
+                PlayerPrefs.SetInt("stage_" + stage + "_bestScoreLevel" + i, 0);
+                PlayerPrefs.SetInt("stage_" + stage + "_coinsLevel" + i, 0);
             }
         }
     }
@@ -134,14 +134,14 @@ public class Progress
     {
         for (int i = 1; i <= 30; i++)
         {
-            PlayerPrefs.SetInt("stage_" + stage + "_openLevel" + i, (int)(1));
+            PlayerPrefs.SetInt("stage_" + stage + "_openLevel" + i, 1);
 
-            PlayerPrefs.SetInt("stage_" + stage + "_star1Level" + i, (int)(0));
-            PlayerPrefs.SetInt("stage_" + stage + "_star2Level" + i, (int)(0));
-            PlayerPrefs.SetInt("stage_" + stage + "_star3Level" + i, (int)(0));
+            PlayerPrefs.SetInt("stage_" + stage + "_star1Level" + i, 0);
+            PlayerPrefs.SetInt("stage_" + stage + "_star2Level" + i, 0);
+            PlayerPrefs.SetInt("stage_" + stage + "_star3Level" + i, 0);
 
-            PlayerPrefs.SetInt("stage_" + stage + "_bestScoreLevel" + i, (int)(0));
-            PlayerPrefs.SetInt("stage_" + stage + "_coinsLevel" + i, (int)(0));
+            PlayerPrefs.SetInt("stage_" + stage + "_bestScoreLevel" + i, 0);
+            PlayerPrefs.SetInt("stage_" + stage + "_coinsLevel" + i, 0);
         }
     }
 
@@ -421,7 +421,7 @@ public class Progress
 
             // Level 0 always counts as open.
             if (level == 0)
-                t = (int)(1);
+                t = 1;
 
             return t;
         }

@@ -16,6 +16,6 @@ public class ReadJson : MonoBehaviour
 	{
 		// The level number is looked up as a string key under "Levels". The value comes back as a
 		// string wrapped in JsonData, even for numbers.
-		return (JsonData) (itemData["Levels"][level.ToString ()][name]).ToString();
+		return itemData["Levels"][level.ToString ()][name].ToString();
 	}
 }

@@ -85,7 +85,7 @@ public class SoundManager : MonoBehaviour
 		}
 		if (this.playMusicOnStart)
 		{
-			base.Invoke("PlayOnStart", (float)this.deleayPlayMusicOnStart);
+			base.Invoke("PlayOnStart", this.deleayPlayMusicOnStart);
 		}
 	}
 
