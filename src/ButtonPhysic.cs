@@ -26,11 +26,11 @@ public class ButtonPhysic : MonoBehaviour
         // Doors are gathered once in Awake, so doors spawned later are not linked.
         for (int i = 0; i < FindObjectsOfType<DoorPhysic>().Length; i++)
         {
-            DoorPhysic UObject = FindObjectsOfType<DoorPhysic>()[i];
-            if(UObject.colour == colour)
+            DoorPhysic door = FindObjectsOfType<DoorPhysic>()[i];
+            if(door.colour == colour)
             {
-                print(UObject);
-                doors.Add(UObject.gameObject);
+                print(door);
+                doors.Add(door.gameObject);
             }
         }
     }

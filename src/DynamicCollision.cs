@@ -46,8 +46,8 @@ public class DynamicCollision : MonoBehaviour
 
     void DoFX(Collision2D coll, float scale)
     {
-        // The offset b grows more negative per contact, so each later contact puffs 0.1 larger.
-        float b = 0;
+        // The offset grows more negative per contact, so each later contact puffs 0.1 larger.
+        float offset = 0;
 
         // The sound is chosen by the object's name; names with neither "stone" nor "sand" stay
         // silent.
@@ -60,10 +60,10 @@ public class DynamicCollision : MonoBehaviour
         foreach (ContactPoint2D point in coll.contacts)
         {
             GameObject temp = Instantiate(fx);
-            // The spawned effect's size is its prefab size times scale - b on x and y.
-            temp.transform.localScale = Vector3.Scale(temp.transform.localScale, new Vector3(scale - b, scale - b, 0));
+            // The spawned effect's size is its prefab size times scale - offset on x and y.
+            temp.transform.localScale = Vector3.Scale(temp.transform.localScale, new Vector3(scale - offset, scale - offset, 0));
             temp.transform.position = point.point;
-            b -= 0.1f;
+            offset -= 0.1f;
             Animator ani = temp.GetComponent<Animator>();
             // Range(0,10) gives 0..9, so state 1 is picked 40% of the time.
             if(Random.Range(0,10) > 5)

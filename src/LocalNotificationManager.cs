@@ -52,32 +52,32 @@ public class LocalNotificationManager : MonoBehaviour
 
     public void SetNotification()
     {
-        foreach (TimerMap.TimerEntry tmp in notifications)
+        foreach (TimerMap.TimerEntry entry in notifications)
         {
             int seconds = 0;
             // Converts to seconds. For example, time 3 with Day gives 3 × 86,400 = 259,200. In int
             // arithmetic, Week overflows above 3,550.
-            if(tmp.unit==TimerMap.TimerEntry.Unit.Hour)
+            if(entry.unit==TimerMap.TimerEntry.Unit.Hour)
             {
-                seconds = tmp.time * 1 * 60 * 60;
+                seconds = entry.time * 1 * 60 * 60;
             }
-            else if (tmp.unit == TimerMap.TimerEntry.Unit.Day)
+            else if (entry.unit == TimerMap.TimerEntry.Unit.Day)
             {
-                seconds = tmp.time * 24 * 60 * 60;
+                seconds = entry.time * 24 * 60 * 60;
             }
-            else if (tmp.unit == TimerMap.TimerEntry.Unit.Week)
+            else if (entry.unit == TimerMap.TimerEntry.Unit.Week)
             {
-                seconds = (tmp.time * 7) * 24 * 60 * 60;
+                seconds = (entry.time * 7) * 24 * 60 * 60;
             }
             else
             {
-                seconds = tmp.time;
+                seconds = entry.time;
             }
 
             // Nothing is scheduled while useLocalisation is true.
             if (!useLocalisation)
             {
-                ScheduleNotification(seconds, tmp.title, tmp.descriptions);
+                ScheduleNotification(seconds, entry.title, entry.descriptions);
             }
         }
     }

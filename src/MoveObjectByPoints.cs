@@ -51,7 +51,7 @@ public class MoveObjectByPoints : MonoBehaviour
         }
     }
 
-    private void Foo()
+    private void MoveOrWait()
     {
         if (!inPont)
         {
@@ -124,7 +124,7 @@ public class MoveObjectByPoints : MonoBehaviour
     {
         if (points.Count > 0)
         {
-            Foo();
+            MoveOrWait();
 
             // MovePosition moves kinematic bodies through physics, so pushed pieces respond to the
             // movement.

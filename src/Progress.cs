@@ -150,11 +150,11 @@ public class Progress
         Debug.Log("Progress Cleared");
 
         // Tale flags are copied before DeleteAll and written back after, so a reset keeps them.
-        bool[] lv = new bool[4];
+        bool[] tales = new bool[4];
 
         for (int i = 1; i <= 4; i++)
         {
-            lv[i - 1] = GetTale(i);
+            tales[i - 1] = GetTale(i);
         }
 
         // The ads value also outlives the reset.
@@ -166,7 +166,7 @@ public class Progress
 
         for (int i = 1; i <= 4; i++)
         {
-            if (lv[i - 1])
+            if (tales[i - 1])
             {
                 SetTale(i);
             }
@@ -348,8 +348,8 @@ public class Progress
 
         for (int i = 1; i <= 30; i++)
         {
-            int lvl = Progress.LoadLevel(stage, i, "score");
-            score += lvl;
+            int levelScore = Progress.LoadLevel(stage, i, "score");
+            score += levelScore;
         }
 
         totalScore += score;
@@ -417,13 +417,13 @@ public class Progress
     {
         if (value == "open")
         {
-            int t = PlayerPrefs.GetInt("stage_" + stage + "_openLevel" + level);
+            int open = PlayerPrefs.GetInt("stage_" + stage + "_openLevel" + level);
 
             // Level 0 always counts as open.
             if (level == 0)
-                t = 1;
+                open = 1;
 
-            return t;
+            return open;
         }
 
         else if (value == "star1")

@@ -55,8 +55,8 @@ public class SocialManager : MonoBehaviour
 		{
 			foreach (AchievementMap.AchievementEntry achievementEntry in this.achievements)
 			{
-				int @int = PlayerPrefs.GetInt(achievementEntry.Name);
-				if (@int >= achievementEntry.countOfSteps)
+				int steps = PlayerPrefs.GetInt(achievementEntry.Name);
+				if (steps >= achievementEntry.countOfSteps)
 				{
 					achievementEntry.isOpen = true;
 				}
@@ -100,9 +100,9 @@ public class SocialManager : MonoBehaviour
 		{
 			if (!this._achievementDict.ContainsKey(achievementEntry.ID_android))
 			{
-				IAchievement achievement2 = Social.CreateAchievement();
-				achievement2.id = achievementEntry.ID_android;
-				this._achievementDict.Add(achievement2.id, achievement2);
+				IAchievement newAchievement = Social.CreateAchievement();
+				newAchievement.id = achievementEntry.ID_android;
+				this._achievementDict.Add(newAchievement.id, newAchievement);
 			}
 		}
 	}
@@ -168,13 +168,13 @@ public class SocialManager : MonoBehaviour
 		else
 		{
 			Debug.Log("Got " + achievements.Length + " achievements");
-			int num = 0;
+			int number = 0;
 			foreach (IAchievement achievement in achievements)
 			{
-				num++;
+				number++;
 				UnityEngine.MonoBehaviour.print(string.Concat(new object[]
 				{
-					num,
+					number,
 					" ID: ",
 					achievement.id,
 					" Completed: ",
@@ -241,18 +241,18 @@ public class SocialManager : MonoBehaviour
 	{
 		if (!this.isLocal)
 		{
-			string text = string.Empty;
+			string id = string.Empty;
 			foreach (AchievementMap.AchievementEntry achievementEntry in this.achievements)
 			{
 				if (achievementEntry.Name == name)
 				{
-					text = achievementEntry.ID_android;
+					id = achievementEntry.ID_android;
 					break;
 				}
 			}
-			if (Social.localUser.authenticated && this.getAchievementData(text).countOfSteps == 1)
+			if (Social.localUser.authenticated && this.getAchievementData(id).countOfSteps == 1)
 			{
-				Social.ReportProgress(text, 100.0, new Action<bool>(this.onReportProgressComplete));
+				Social.ReportProgress(id, 100.0, new Action<bool>(this.onReportProgressComplete));
 			}
 		}
 		else
@@ -261,10 +261,10 @@ public class SocialManager : MonoBehaviour
 			{
 				if (achievementEntry.Name == name && !achievementEntry.isOpen)
 				{
-					int i2 = PlayerPrefs.GetInt(name);
-					i2++;
-					PlayerPrefs.SetInt(name, i2);
-					if (i2 >= achievementEntry.countOfSteps)
+					int steps = PlayerPrefs.GetInt(name);
+					steps++;
+					PlayerPrefs.SetInt(name, steps);
+					if (steps >= achievementEntry.countOfSteps)
 					{
 						achievementEntry.isOpen = true;
 						if (!this.isLocalised)

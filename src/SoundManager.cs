@@ -52,11 +52,11 @@ public class SoundManager : MonoBehaviour
 		{
 			SoundManager.instance = this;
 			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
-			GameObject gameObject = new GameObject();
-			gameObject.transform.parent = base.gameObject.transform;
-			gameObject.name = "Music";
-			this.musicAudioOut = gameObject.AddComponent<AudioSource>();
-			gameObject.AddComponent<SoundCell>();
+			GameObject music = new GameObject();
+			music.transform.parent = base.gameObject.transform;
+			music.name = "Music";
+			this.musicAudioOut = music.AddComponent<AudioSource>();
+			music.AddComponent<SoundCell>();
 			this.musicAudioOut.outputAudioMixerGroup = this.MusicAudioMixerGroup;
 		}
 		else if (SoundManager.instance != this)
@@ -141,34 +141,34 @@ public class SoundManager : MonoBehaviour
 
 	public void PlayFX(string clip, SoundManager.SoundFXChannel channel = SoundManager.SoundFXChannel.First, bool loop = false, string ID = "sound", Vector3 position = default(Vector3), float volume = 1f)
 	{
-		AudioClip clip2 = this.GetClip(clip);
-		if (clip2 != null)
+		AudioClip audioClip = this.GetClip(clip);
+		if (audioClip != null)
 		{
-			GameObject gameObject = new GameObject();
-			gameObject.name = "sound_" + clip;
-			gameObject.transform.position = position;
-			AudioSource audioSource = gameObject.AddComponent<AudioSource>();
-			gameObject.AddComponent<SoundCell>();
-			gameObject.GetComponent<SoundCell>().ID = ID;
+			GameObject sound = new GameObject();
+			sound.name = "sound_" + clip;
+			sound.transform.position = position;
+			AudioSource audioSource = sound.AddComponent<AudioSource>();
+			sound.AddComponent<SoundCell>();
+			sound.GetComponent<SoundCell>().ID = ID;
 			audioSource.loop = loop;
 			audioSource.volume = volume;
-			gameObject.transform.parent = base.gameObject.transform;
+			sound.transform.parent = base.gameObject.transform;
 			if (channel == SoundManager.SoundFXChannel.First)
 			{
-				this.soundClips_ch1.Add(gameObject);
+				this.soundClips_ch1.Add(sound);
 				audioSource.outputAudioMixerGroup = this.SoundFX1AudioMixerGroup;
 			}
 			else if (channel == SoundManager.SoundFXChannel.Second)
 			{
-				this.soundClips_ch2.Add(gameObject);
+				this.soundClips_ch2.Add(sound);
 				audioSource.outputAudioMixerGroup = this.SoundFX2AudioMixerGroup;
 			}
 			else if (channel == SoundManager.SoundFXChannel.Third)
 			{
-				this.soundClips_ch3.Add(gameObject);
+				this.soundClips_ch3.Add(sound);
 				audioSource.outputAudioMixerGroup = this.SoundFXUIAudioMixerGroup;
 			}
-			audioSource.clip = clip2;
+			audioSource.clip = audioClip;
 			audioSource.Play();
 		}
 	}
@@ -356,21 +356,21 @@ public class SoundManager : MonoBehaviour
 		SoundManager.PlaySfx(name, 1f, "sound", false, 3);
 	}
 
-	public static void PlaySfx(string name, float v = 1f, string ID = "sound", bool loop = false, int channel = 1)
+	public static void PlaySfx(string name, float volume = 1f, string ID = "sound", bool loop = false, int channel = 1)
 	{
 		if (SoundManager.instance != null && !SoundManager.instance.sfxMute)
 		{
 			if (channel == 1)
 			{
-				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.First, loop, ID, default(Vector3), v);
+				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.First, loop, ID, default(Vector3), volume);
 			}
 			if (channel == 2)
 			{
-				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.Second, loop, ID, default(Vector3), v);
+				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.Second, loop, ID, default(Vector3), volume);
 			}
 			if (channel == 3)
 			{
-				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.Third, loop, ID, default(Vector3), v);
+				SoundManager.instance.PlayFX(name, SoundManager.SoundFXChannel.Third, loop, ID, default(Vector3), volume);
 			}
 		}
 	}

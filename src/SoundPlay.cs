@@ -31,20 +31,20 @@ public class SoundPlay : MonoBehaviour
 
 	public void PlaySoundRnd(string name)
 	{
-		int num = UnityEngine.Random.Range(0, 100);
-		string name2 = string.Empty;
-		if (num <= 33)
+		int random = UnityEngine.Random.Range(0, 100);
+		string clipName = string.Empty;
+		if (random <= 33)
 		{
-			name2 = name + 1.ToString();
+			clipName = name + 1.ToString();
 		}
-		else if (num > 33 && num <= 66)
+		else if (random > 33 && random <= 66)
 		{
-			name2 = name + 2.ToString();
+			clipName = name + 2.ToString();
 		}
 		else
 		{
-			name2 = name + 3.ToString();
+			clipName = name + 3.ToString();
 		}
-		SoundManager.instance.PlayFX(name2, SoundManager.SoundFXChannel.First, false, "sound", default(Vector3), 1f);
+		SoundManager.instance.PlayFX(clipName, SoundManager.SoundFXChannel.First, false, "sound", default(Vector3), 1f);
 	}
 }

@@ -187,24 +187,24 @@ public class StoreManager : MonoBehaviour, IStoreListener
 
 	public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
 	{
-		string text = string.Empty;
-		int i = 0;
+		string productName = string.Empty;
+		int index = 0;
 		for (int j = 0; j < this.purchases.Length; j++)
 		{
 			if (string.Equals(args.purchasedProduct.definition.id, this.purchases[j].id, StringComparison.Ordinal))
 			{
-				text = this.purchases[j].name;
-				i = j;
+				productName = this.purchases[j].name;
+				index = j;
 				break;
 			}
 		}
-		if (text != string.Empty)
+		if (productName != string.Empty)
 		{
 			if (this.verbose)
 			{
 				Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
 			}
-			this.purchases[i].purchaseEvent.Invoke();
+			this.purchases[index].purchaseEvent.Invoke();
 			base.StartCoroutine(this.HideProgressShutter());
 		}
 		else

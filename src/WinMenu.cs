@@ -258,11 +258,11 @@ public class WinMenu : Menu
         }
     }
 
-    private void DoEffect(GameObject s)
+    private void DoEffect(GameObject star)
     {
         SoundManager.instance.PlayFX("ui_star");
         GameObject go = Instantiate(burst_fx);
-        go.transform.position = s.transform.position;
+        go.transform.position = star.transform.position;
         fxs.Add(go);
         // The burst destroys itself after 2 s. It is also kept in fxs so it can be removed sooner.
         Destroy(go, 2);
