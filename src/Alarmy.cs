@@ -40,9 +40,8 @@ public class Alarmy : MonoBehaviour
             isWin = true;
             Universe.instance.canTap = false;
             Universe.instance.timerStop = true;
-            // Quaternion (0,0,0,1) is the identity rotation, so the character stands upright for
-            // the win animation.
-            gameObject.transform.rotation = new Quaternion(0,0,0,1);
+            // The identity rotation stands the character upright for the win animation.
+            gameObject.transform.rotation = Quaternion.identity;
             // Static stops the body from moving while the camera zooms in on it.
             rb.bodyType = RigidbodyType2D.Static;
             ani.SetInteger("state", 3);
@@ -70,7 +69,7 @@ public class Alarmy : MonoBehaviour
         if (coll.collider.tag == "spyke")
         {
             Universe.instance.canTap = false;
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 1);
+            gameObject.transform.rotation = Quaternion.identity;
             rb.bodyType = RigidbodyType2D.Static;
             GetComponent<CircleCollider2D>().isTrigger = true;
             ani.SetInteger("state", 4);
@@ -85,7 +84,7 @@ public class Alarmy : MonoBehaviour
             {
                 SocialManager.instance.ReportAchievemnt("Dogged");
             }
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 1);
+            gameObject.transform.rotation = Quaternion.identity;
             rb.bodyType = RigidbodyType2D.Static;
             ani.SetInteger("state", 2);
             GetComponent<CircleCollider2D>().isTrigger = true;
@@ -214,7 +213,7 @@ public class Alarmy : MonoBehaviour
 
         if(coll.tag == "electricity")
         {
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 1);
+            gameObject.transform.rotation = Quaternion.identity;
             rb.bodyType = RigidbodyType2D.Static;
             ani.SetInteger("state", 2);
             GetComponent<CircleCollider2D>().isTrigger = true;

@@ -107,7 +107,7 @@ public class Food : MonoBehaviour
                 SocialManager.instance.ReportAchievemnt("dogged");
             }
 
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 1);
+            gameObject.transform.rotation = Quaternion.identity;
             rb.bodyType = RigidbodyType2D.Static;
             GetComponent<CircleCollider2D>().isTrigger = true;
             foodWorld_1.SetActive(false);
@@ -132,7 +132,7 @@ public class Food : MonoBehaviour
                 SocialManager.instance.ReportAchievemnt("dogged");
             }
 
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 1);
+            gameObject.transform.rotation = Quaternion.identity;
             rb.bodyType = RigidbodyType2D.Static;
             ani.SetInteger("state", -1);
             GetComponent<CircleCollider2D>().isTrigger = true;
@@ -163,7 +163,7 @@ public class Food : MonoBehaviour
             }
 
             SoundManager.PlaySfx("contact_electricity", 1f, "sound", false, 1);
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 1);
+            gameObject.transform.rotation = Quaternion.identity;
             rb.bodyType = RigidbodyType2D.Static;
             ani.SetInteger("state", -1);
             GetComponent<CircleCollider2D>().isTrigger = true;

@@ -59,7 +59,7 @@ public class MoveObjectByPoints : MonoBehaviour
         }
         else
         {
-            velocity = new Vector3(0, 0);
+            velocity = Vector3.zero;
         }
     }
 
@@ -103,7 +103,7 @@ public class MoveObjectByPoints : MonoBehaviour
         }
         else
         {
-            velocity = new Vector3(0, 0);
+            velocity = Vector3.zero;
         }
     }
 
